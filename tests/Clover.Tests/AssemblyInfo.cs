@@ -1,0 +1,4 @@
+using Xunit;
+
+// The game has singletons (scene manager, settings, map manager): tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

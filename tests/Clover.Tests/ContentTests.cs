@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using CloverLibrary.Newspapers;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Xunit;
+
+namespace Clover.Tests
+{
+	/// <summary>Content loading as the game does it, on the shipped content.</summary>
+	public class ContentTests
+	{
+		private static ContentManager newContent()
+		{
+			ContentManager content = new ContentManager(new GameServiceContainer());
+			content.RootDirectory = "Content";
+			return content;
+		}
+
+		[Fact]
+		public void newspapersLoadAsCloverGameLoadsThem()
+		{
+			Dictionary<string, Newspaper> newspapers = newContent().Load<Dictionary<string, Newspaper>>("Newspapers");
+
+			Assert.Equal(new[] { "Harbour", "Fair", "Storm" }, newspapers.Keys);
+			Assert.Equal("Summer", newspapers["Fair"].Date);
+			Assert.Equal(2, newspapers["Fair"].OrderIndex);
+			Assert.Equal("A storm blows the church bell down.", newspapers["Storm"].Story);
+		}
+
+		[Fact]
+		public void aMissingAssetThrowsContentLoadException()
+		{
+			Assert.Throws<ContentLoadException>(() => newContent().Load<List<Newspaper>>("maps/NowhereCollectables"));
+		}
+	}
+}
