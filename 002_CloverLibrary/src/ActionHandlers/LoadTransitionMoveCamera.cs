@@ -1,4 +1,5 @@
 using System;
+using CloverLibrary.Actors;
 using CloverLibrary.Scenes;
 using CloverLibrary.ThreadTasks;
 using CommonLibrary.actionhandlers;

@@ -25,7 +25,7 @@ namespace CloverLibrary.ActionHandlers
     
     /// <summary>
     /// Passes only if all newspapers are collected and the player carries both named items; any
-    /// failed check leaves the state PASSED.
+    /// failed check leaves the state FAILED.
     /// </summary>
     public class PassIfCompleteEnding : ActionHandler
     {
@@ -45,7 +45,7 @@ namespace CloverLibrary.ActionHandlers
         public override void handleEvent( object instigator, object actedUpon )
         {
             // Set first so that an early failure in any check leaves this default outcome.
-            state = HandlerState.PASSED;
+            state = HandlerState.FAILED;
 
             papers.handleEvent( instigator, actedUpon );
             if ( papers.getState() == HandlerState.DONE )

@@ -390,7 +390,7 @@ namespace CloverLibrary.Scenes
             thingsHere.Add( MapManager.getInstance().ActiveMap.getCharacterAt( MapManager.getInstance().ActiveMap.Player.getIntersectionBounds() ) );
             thingsHere.Add( MapManager.getInstance().ActiveMap.getFeatureAt( MapManager.getInstance().ActiveMap.Player.getIntersectionBounds() ) );
 
-            Collectable[] items = ((CloverPlayer)MapManager.getInstance().ActiveMap.Player).Bag.getItems();
+            Collectable[] items = ((CloverPlayer)MapManager.getInstance().ActiveMap.Player).Bag.getItems().ToArray();
             foreach ( Collectable slotItem in items )
             {
                 thingsHere.Add( slotItem );

@@ -1,6 +1,7 @@
 namespace CloverLibrary.Scenes
 {
     using System;
+    using CloverLibrary.Actors;
     using CloverLibrary.Common;
     using CloverLibrary.Save;
     using CommonLibrary.common;

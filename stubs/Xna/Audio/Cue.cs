@@ -46,11 +46,7 @@ namespace Microsoft.Xna.Framework.Audio
 				throw new InvalidOperationException("The cue \"" + Name + "\" has been played already.");
 			started = true;
 			played.Start();
-			lock (ConsoleScreen.Lock)
-			{
-				Console.Out.WriteLine("sound: " + Name);
-				Console.Out.Flush();
-			}
+			ConsoleScreen.write("sound: " + Name + Environment.NewLine);
 		}
 
 		public void Pause()

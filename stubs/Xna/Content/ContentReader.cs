@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Microsoft.Xna.Framework.Content
@@ -20,7 +21,7 @@ namespace Microsoft.Xna.Framework.Content
 	/// <item><c>List</c> then a count line and each element by ReadObject; <c>Dictionary</c> then a count line
 	/// and each key and value by ReadObject in turn;</item>
 	/// <item><c>Texture2D</c> then <c>width height</c>; <c>SpriteFont</c> then <c>lineSpacing charWidth</c>;
-	/// <c>Effect</c> alone (named after the asset);</item>
+	/// <c>Effect</c> or <c>SoundEffect</c> alone (textures and effects take the asset's name);</item>
 	/// <item>else the full name of a class, read by the ContentTypeReader of that class or of its nearest
 	/// base class that has one.</item>
 	/// </list>
@@ -103,11 +104,12 @@ namespace Microsoft.Xna.Framework.Content
 					return new Rectangle(number(w[0]), number(w[1]), number(w[2]), number(w[3]));
 				case "Texture2D":
 					w = words(2);
-					return new Texture2D(null, number(w[0]), number(w[1]));
+					return new Texture2D(null, number(w[0]), number(w[1])) { Name = assetName };
 				case "SpriteFont":
 					w = words(2);
 					return new SpriteFont(number(w[0]), float.Parse(w[1], CultureInfo.InvariantCulture));
 				case "Effect": return new Effect(assetName);
+				case "SoundEffect": return new SoundEffect(assetName);
 				case "List":
 				{
 					Type[] of = typeArguments(wanted, typeof(List<>), 1);

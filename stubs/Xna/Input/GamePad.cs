@@ -8,5 +8,11 @@ namespace Microsoft.Xna.Framework.Input
 		{
 			return InputFeed.pad(playerIndex);
 		}
+
+		/// <summary>Sets the pad's motors; nothing can be felt, so this only tells whether the pad is connected.</summary>
+		public static bool SetVibration(PlayerIndex playerIndex, float leftMotor, float rightMotor)
+		{
+			return playerIndex == PlayerIndex.One;
+		}
 	}
 }

@@ -66,7 +66,7 @@ namespace CommonLibrary.scenes
                 GenericLoadingScene.flameCreator.Behaviour = new Inert();
                 GenericLoadingScene.flameCreator.DrawStrategy = new SimpleActorDrawStrategy();
                 GenericLoadingScene.flameCreator.Identifier = "Loading Flame Effect";
-                GenericLoadingScene.flameCreator.ParallaxDepth = 0.0d;
+                GenericLoadingScene.flameCreator.ParallaxDepth = 0.0f;
                 GenericLoadingScene.flameCreator.TextureName = "particles/Small Flame";
             }
         }

@@ -55,7 +55,7 @@ namespace CommonLibrary.scenes
 
 		protected override void drawConfirmationScene(GameTime gameTime)
 		{
-			Rectangle wrapUsed;
+			Rectangle wrapUsed = new();
 			
 			Vector2 promptPosition = camera.getTopLeftIfICentreThis(new Rectangle(0, 0,
 				background.Width, background.Height));
@@ -68,7 +68,7 @@ namespace CommonLibrary.scenes
 			// Lines are wrapped in doBeforeShow; this only draws the stored lines, so a prompt or
 			// language change takes effect on the next show.
 			DialogueScene.DrawWrappedLines(wrappedText, TranslationManager.CurrentTranslation().Font,
-				textRectangle, DialogueScene.TextAlignment.TopLeft, out wrapUsed, getSpriteBatch(), textPosition, Color.White, 0);
+				textRectangle, DialogueScene.TextAlignment.TopLeft, wrapUsed, getSpriteBatch(), textPosition, Color.White, 0);
             
             drawButtons(gameTime, promptPosition);
 		}

@@ -1,0 +1,9 @@
+namespace CommonLibrary.dialogue
+{
+	/// <summary>
+	/// Placeholder: the game imports this namespace but uses no type from it.
+	/// </summary>
+	public class DialoguePlaceholder
+	{
+	}
+}

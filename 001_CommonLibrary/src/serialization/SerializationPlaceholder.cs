@@ -1,0 +1,9 @@
+namespace CommonLibrary.serialization
+{
+	/// <summary>
+	/// Placeholder: the game imports this namespace but uses no type from it.
+	/// </summary>
+	public class SerializationPlaceholder
+	{
+	}
+}
