@@ -238,10 +238,7 @@ namespace CommonLibrary.actors
 				}
 			}
 
-			if (handlerQueue != null)
-			{
-				handlerQueue.update(gameTime);
-			}
+			updateHandlerQueue(gameTime);
 
 			intersectedPlayerLastFrame = intersectingPlayer;
 			intersectingPlayer = false;
@@ -435,6 +432,18 @@ namespace CommonLibrary.actors
 		public void onInventoryLookup(InventoryBag bag)
 		{
 			runHandlers(InventoryLookupHandlers, bag);
+		}
+
+		/// <summary>
+		/// Runs its handler queue for a frame: part of Update, and called alone for an actor in limbo,
+		/// so that handlers it started (e.g. a newspaper that limbofies itself) still finish.
+		/// </summary>
+		public void updateHandlerQueue(GameTime gameTime)
+		{
+			if (handlerQueue != null)
+			{
+				handlerQueue.update(gameTime);
+			}
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -12,7 +13,8 @@ namespace CommonLibrary.common
 	/// Position is the top-left corner of the drawn picture: it is drawn turned by Rotation
 	/// (degrees) and scaled by Scale about its Origin, from the current frame of its Animation (the
 	/// whole texture when the animation has no frames), in Colour. Initialize takes the game's
-	/// SpriteBatch and Camera from its services.
+	/// SpriteBatch and Camera from its services and gives an animation without frames the whole
+	/// texture as its one frame.
 	/// </para>
 	/// </summary>
 	public class EffectSprite : DrawableGameComponent
@@ -74,6 +76,10 @@ namespace CommonLibrary.common
 			base.Initialize();
 			this.spriteBatch = (SpriteBatch)this.Game.Services.GetService(typeof(SpriteBatch));
 			this.camera = (Camera)this.Game.Services.GetService(typeof(Camera));
+			if (this.Texture != null && (this.Animation.Frames == null || this.Animation.Frames.Count == 0))
+			{
+				this.Animation.Frames = new List<Rectangle> { new Rectangle(0, 0, this.Texture.Width, this.Texture.Height) };
+			}
 		}
 
 		/// <summary>

@@ -1,10 +1,11 @@
 using Microsoft.Xna.Framework;
+using CommonLibrary.actors;
 
 namespace CommonLibrary.terrain
 {
 	/// <summary>
 	/// The scene component through which the world takes part in a scene: it updates and draws the
-	/// MapManager's active map.
+	/// MapManager's active map, and runs the handler queues of the actors in limbo.
 	/// </summary>
 	public class MapManagerWrapper : DrawableGameComponent
 	{
@@ -15,6 +16,10 @@ namespace CommonLibrary.terrain
 		public override void Update(GameTime gameTime)
 		{
 			MapManager.getInstance().ActiveMap.Update(gameTime);
+			foreach (Actor actor in MapManager.getInstance().Limbo.ToArray())
+			{
+				actor.updateHandlerQueue(gameTime);
+			}
 		}
 
 		public override void Draw(GameTime gameTime)

@@ -125,6 +125,7 @@ namespace CloverLibrary.Save
             types.Add(typeof(CloverCollectable));
             types.Add(typeof(CloverTerrainFeature));
             types.Add(typeof(ParrotCollectable));
+            types.Add(typeof(SunrayTerrainFeature));
 
             types.Add(typeof(BurningAreaEffectCreator));
             types.Add(typeof(CloudEffectCreator));

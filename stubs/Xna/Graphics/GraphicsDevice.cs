@@ -52,6 +52,8 @@ namespace Microsoft.Xna.Framework.Graphics
 		{
 			if (target == null && renderTarget != null)
 				backBuffer.clear();
+			if (renderTarget != null && !renderTarget.preserve)
+				renderTarget.surface.clear();
 			target = renderTarget;
 		}
 

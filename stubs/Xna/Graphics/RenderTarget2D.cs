@@ -4,10 +4,13 @@ using System.Collections.Generic;
 namespace Microsoft.Xna.Framework.Graphics
 {
 	/// <summary>
-	/// 2D render target; GetTexture gives what was drawn on it.
+	/// 2D render target; GetTexture gives what was drawn on it. Unless made with PreserveContents, setting it as the
+	/// target discards what it held.
 	/// </summary>
 	public class RenderTarget2D : RenderTarget
 	{
+		internal readonly bool preserve;
+
 		public RenderTarget2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, SurfaceFormat format, MultiSampleType multiSampleType, int multiSampleQuality)
 		{
 			Width = width;
@@ -17,6 +20,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
 		public RenderTarget2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, SurfaceFormat format, MultiSampleType multiSampleType, int multiSampleQuality, RenderTargetUsage usage) : this(graphicsDevice, width, height, numberLevels, format, multiSampleType, multiSampleQuality)
 		{
+			preserve = usage == RenderTargetUsage.PreserveContents;
 		}
 
 		public int Width { get; private set; }
