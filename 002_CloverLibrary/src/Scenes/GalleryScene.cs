@@ -322,6 +322,7 @@ namespace CloverLibrary.Scenes
             assets.Insert(27, getContentManager().Load<Texture2D>(@"graphics/gallery/Engine Test"));
             assets.Insert(28, getContentManager().Load<Texture2D>(@"graphics/gallery/Tacky Map"));
             assets.Insert(29, getContentManager().Load<Texture2D>(@"graphics/gallery/VO Credits 3"));
+            isContentLoaded = true;
         }
 
         private void LoadBackgrounds()
