@@ -68,7 +68,7 @@ namespace Clover.Tests
 		[Fact]
 		public void walkingRightThenUsingPutsTheAppleInTheBag()
 		{
-			string screen = GameRun.run(NEW_GAME + "Right 500\nwait 300\nS\nwait 1000\n");
+			string screen = GameRun.run(NEW_GAME + "Right 340\nwait 300\nS\nwait 1000\n");
 
 			Collectable apple = (Collectable)ObjectIndex.getInstance().getObject("Apple");
 			Assert.Equal(0, player().Bag.containsItem(apple));

@@ -44,12 +44,13 @@ namespace Clover.Tests
 		}
 
 		[Fact]
-		public void thePlayerFallsOntoTheTerrainAndWalksAtItsSpeedSlowerWithTheAnvil()
+		public void thePlayerFallsOntoTheTerrainAndWalksAtItsSpeedSlowerWithTheAnvilAndRunsOnFromThatSpeed()
 		{
 			CloverPlayer player = null;
 			bool fell = false;
 			float landedY = 0;
 			float[] walked = new float[2];
+			float[] slowestRun = { float.MaxValue, float.MaxValue };
 			GameRun.run("wait 800\nLeft 500\nwait 500\nLeft 500\nwait 300\n", null, (game, frame) =>
 			{
 				if (frame == 1)
@@ -58,6 +59,8 @@ namespace Clover.Tests
 				fell |= player.State is Falling;
 				if (player.State is Walking && !(player.State is Running))
 					walked[carrying ? 1 : 0] = Math.Max(walked[carrying ? 1 : 0], Math.Abs(player.Velocity.X));
+				else if (player.State is Running)
+					slowestRun[carrying ? 1 : 0] = Math.Min(slowestRun[carrying ? 1 : 0], Math.Abs(player.Velocity.X));
 				else if (walked[0] == 0 && player.State is Standing)
 					landedY = player.Position.Y + player.getHeight();
 				else if (walked[0] > 0 && !carrying && player.State is Standing && player.Velocity.X == 0)
@@ -67,6 +70,7 @@ namespace Clover.Tests
 			Assert.True(fell);
 			Assert.Equal(40, landedY);
 			Assert.Equal(new[] { 300f, 198f }, walked);
+			Assert.True(slowestRun[0] >= 300 && slowestRun[1] >= 198 && slowestRun[1] < float.MaxValue, string.Join(" ", slowestRun));
 		}
 
 		[Fact]

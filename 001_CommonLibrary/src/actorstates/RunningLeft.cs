@@ -3,11 +3,11 @@ using CommonLibrary.actors;
 namespace CommonLibrary.actorstates
 {
 	/// <summary>
-	/// Running to the left, from rest or from the given speed.
+	/// Running to the left, from the actor's speed (that of the walk it follows) or from the given speed.
 	/// </summary>
 	public class RunningLeft : Running
 	{
-		public RunningLeft(Actor actor, float magnitude) : this(actor, magnitude, 0)
+		public RunningLeft(Actor actor, float magnitude) : this(actor, magnitude, System.Math.Abs(actor.Velocity.X))
 		{
 		}
 

@@ -245,6 +245,7 @@ namespace CloverLibrary.Scenes
             // item becomes the gallery item.
             if (wasTrialMode && !Guide.IsTrialMode)
             {
+                this.wasTrialMode = false;
                 SceneManager.getInstance().requestHide(this);
                 SceneManager.getInstance().requestShow(new StartMenuScene(SceneManager.getInstance().Game));
             }
@@ -273,13 +274,12 @@ namespace CloverLibrary.Scenes
             }
         }
 
-        /// <summary>
-        /// The transition built here is never assigned to this.Transition.
-        /// </summary>
         public override void doOnRequestHide()
         {
             FadeInTransition transition = new FadeInTransition(false);
             transition.Duration = 2000;
+            this.Transition = transition;
+            this.Transition.start();
         }
 
         protected override void doBeforeHide()
