@@ -50,6 +50,19 @@ namespace Clover.Tests
 		}
 
 		[Fact]
+		public void aDeclinedSignInAnsweredOKGoesOnToTheStartMenuWithoutSaving()
+		{
+			string storage = GameRun.newStorage();
+			string screen = GameRun.run("cancel signin\nwait 1000\nEnter\nwait 2000\n" + GameRun.TO_START_MENU, storage);
+
+			int prompt = screen.IndexOf("You are not saving.");
+			int language = screen.IndexOf(LANGUAGE_SELECT);
+			int menu = screen.IndexOf("Purchase Full Game\nExit Game\n");
+			Assert.True(0 < prompt && prompt < language && language < menu, screen);
+			Assert.False(Directory.Exists(storage));
+		}
+
+		[Fact]
 		public void optionsAcceptIsSavedForTheNextStartAndBackDropsWhatWasNotAccepted()
 		{
 			string storage = GameRun.newStorage();

@@ -11,9 +11,10 @@ namespace Microsoft.Xna.Framework.Input
 	/// <summary>
 	/// Plays the script read from standard input, one line after another: <c>&lt;Keys name&gt; [ms]</c> holds
 	/// a key and <c>pad &lt;Buttons name&gt; [ms]</c> a button of pad One (100 ms by default), <c>wait &lt;ms&gt;</c>
-	/// pauses, <c>signout</c> signs the gamer out; other lines are ignored. Each hold is followed by 50 ms
-	/// released, and a hold or that gap lasts until the game has read the key's or pad's state at least once,
-	/// so a slow frame loses no press. The script moves on when the game reads the state or asks whether it
+	/// pauses, <c>signout</c> signs the gamer out, <c>cancel signin</c> and <c>cancel storage</c> have the player
+	/// close the next sign-in or storage selector without choosing; other lines are ignored. Each hold is
+	/// followed by 50 ms released, and a hold or that gap lasts until the game has read the key's or pad's
+	/// state at least once, so a slow frame loses no press. The script moves on when the game reads the state or asks whether it
 	/// has <see cref="Ended"/>, on the game's own thread, which is where the sign-out event is raised.
 	/// </summary>
 	internal static class InputFeed
@@ -139,6 +140,11 @@ namespace Microsoft.Xna.Framework.Input
 				return true;
 			if (w.Length == 2 && w[0] == "wait" && int.TryParse(w[1], out ms))
 				begin(ms, true);
+			else if (w.Length == 2 && w[0] == "cancel")
+			{
+				Guide.cancelSignIn |= w[1] == "signin";
+				Guide.cancelStorage |= w[1] == "storage";
+			}
 			else if (w.Length == at + 1 || w.Length == at + 2 && int.TryParse(w[at + 1], out ms))
 			{
 				if (at == 1 && name(w[1], out button))
