@@ -9,6 +9,7 @@ using CommonLibrary.scenes;
 using CommonLibrary.terrain;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 namespace Clover.Tests
@@ -111,6 +112,32 @@ namespace Clover.Tests
 			Assert.Equal("Village", MapManager.getInstance().ActiveMap.Name);
 			Assert.Equal(140, player().Position.X);
 			Assert.Contains("sound: Door", screen);
+		}
+
+		[Fact]
+		public void theGalleryFrameOpensTheGalleryOnlyInTheFullGameWhereLockedArtworkBrowsesAndWraps()
+		{
+			string use = NEW_GAME + "S\nwait 5000\n";
+			Assert.DoesNotContain("Locked", GameRun.run(use, each: placeWhen(() => true, "SamsHouse", new Vector2(240, -160))));
+
+			string screen;
+			Guide.SimulateTrialMode = false;
+			try
+			{
+				screen = GameRun.run(use + "Left\nwait 3000\nRight\nwait 3000\nEnter\nwait 1000\nEscape\nwait 2000\n",
+					each: placeWhen(() => true, "SamsHouse", new Vector2(240, -160)));
+			}
+			finally
+			{
+				Guide.SimulateTrialMode = true;
+			}
+
+			int first = screen.IndexOf("\n1: Locked\n");
+			int last = screen.IndexOf("\n30: Locked\n", screen.IndexOf("sound: Artwork2", first + 1));
+			int back = screen.IndexOf("\n1: Locked\n", screen.IndexOf("sound: Artwork2", last + 1));
+			Assert.True(first >= 0 && last > first && back > last, screen);
+			Assert.Contains("sound: Clonk Bad", screen.Substring(back));
+			Assert.IsType<MovementScene>(SceneManager.getInstance().getTopScene());
 		}
 	}
 }
