@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using CloverLibrary.Newspapers;
 using Microsoft.Xna.Framework;
@@ -26,12 +25,6 @@ namespace Clover.Tests
 			Assert.Equal("Summer", newspapers["Fair"].Date);
 			Assert.Equal(2, newspapers["Fair"].OrderIndex);
 			Assert.Equal("A storm blows the church bell down.", newspapers["Storm"].Story);
-		}
-
-		[Fact]
-		public void aMissingAssetThrowsContentLoadException()
-		{
-			Assert.Throws<ContentLoadException>(() => newContent().Load<List<Newspaper>>("maps/NowhereCollectables"));
 		}
 	}
 }

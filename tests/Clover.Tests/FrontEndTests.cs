@@ -6,10 +6,12 @@ using Xunit;
 
 namespace Clover.Tests
 {
-	/// <summary>The front end as a player goes through it: title, language, splash, start menu, options.</summary>
+	/// <summary>The front end as a player goes through it: title, language, splash, start menu, options, pause menu.</summary>
 	public class FrontEndTests
 	{
 		private const string LANGUAGE_SELECT = "English\nFrench\nSpanish\nOK\n";
+
+		private const string START_MENU = "New Game\nResume\nHow to Play\nOptions\nPurchase Full Game\nExit Game\n";
 
 		/// <summary>Moves down the menu that many times, slowly enough for each move to count.</summary>
 		private static string down(int times)
@@ -39,12 +41,11 @@ namespace Clover.Tests
 				Guide.SimulateTrialMode = true;
 			}
 
-			const string TRIAL_MENU = "New Game\nResume\nHow to Play\nOptions\nPurchase Full Game\nExit Game\n";
 			int title = screen.IndexOf("Press Start\n");
 			int language = screen.IndexOf(LANGUAGE_SELECT);
-			int menu = screen.IndexOf(TRIAL_MENU);
+			int menu = screen.IndexOf(START_MENU);
 			int prompt = screen.IndexOf("This profile cannot buy the");
-			int stillTrial = screen.IndexOf(TRIAL_MENU, prompt);
+			int stillTrial = screen.IndexOf(START_MENU, prompt);
 			int bought = screen.IndexOf("New Game\nResume\nHow to Play\nOptions\nGallery\nExit Game\n");
 			Assert.True(0 < title && title < language && language < menu && menu < prompt && prompt < stillTrial && stillTrial < bought, screen);
 		}
@@ -54,9 +55,14 @@ namespace Clover.Tests
 		{
 			string storage = GameRun.newStorage();
 			string settings = Path.Combine(storage, "CloverACT", "PlayerSettings.xml");
-			string toLanguage = down(3) + "Enter\nwait 1500\n" + down(3);
+			string toOptions = down(3) + "Enter\nwait 1500\n";
+			string toLanguage = toOptions + down(3);
 
-			GameRun.run(GameRun.TO_START_MENU + toLanguage + "Right\nwait 500\nDown\nwait 300\nEnter\nwait 1000\n", storage);
+			// The effects volume, the first item, up twice and down once, then the language.
+			string first = GameRun.run(GameRun.TO_START_MENU + toOptions + "Right\nwait 300\nRight\nwait 300\nLeft\nwait 300\n" + down(3)
+				+ "Right\nwait 500\nDown\nwait 300\nEnter\nwait 1000\n", storage);
+			int louder = first.IndexOf("Effects Volume: 12\n");
+			Assert.True(0 < louder && louder < first.IndexOf("Effects Volume: 11\n", louder), first);
 			Assert.Contains("<LanguageKey>French</LanguageKey>", File.ReadAllText(settings));
 
 			string second = GameRun.run("wait 1000\nEnter\nwait 20000\n" + toLanguage + "Right\nwait 500\nEscape\nwait 1500\n", storage);
@@ -66,6 +72,7 @@ namespace Clover.Tests
 			Assert.Contains("Español\nAceptar los cambios", second);
 			Assert.Contains(FRENCH_MENU, second.Substring(second.LastIndexOf("--- frame")));
 			Assert.Contains("<LanguageKey>French</LanguageKey>", File.ReadAllText(settings));
+			Assert.Equal(1.1f, CommonLibrary.common.Settings.getInstance().State.EffectsVolume, 3);
 		}
 
 		[Fact]
@@ -87,6 +94,35 @@ namespace Clover.Tests
 			int title = screen.IndexOf("Press Start\n", menu);
 			Assert.True(0 < menu && menu < lost && lost < title, screen);
 			Assert.True(Directory.Exists(storage));
+		}
+
+		[Fact]
+		public void howToPlayShowsTheControlsUntilBack()
+		{
+			string screen = GameRun.run(GameRun.TO_START_MENU + down(2) + "Enter\nwait 1500\nEscape\nwait 1500\n");
+
+			int sheet = screen.IndexOf("How to Play\nMove\nJump\nInteract\nInventory\nPause\n");
+			int closed = screen.IndexOf("sound: Clonk Bad\n", sheet);
+			Assert.True(0 < sheet && sheet < closed && closed < screen.IndexOf(START_MENU, closed), screen);
+		}
+
+		[Fact]
+		public void exitGameEndsTheGame()
+		{
+			// Up after the exit would move on the menu, were the game still running.
+			string screen = GameRun.run(GameRun.TO_START_MENU + down(5) + "Enter\nwait 1000\nUp\nwait 1000\n");
+
+			Assert.EndsWith("sound: Clonk\nsound: Clonk Bad\n", screen);
+		}
+
+		[Fact]
+		public void escapeInPlayShowsThePauseMenuWhoseExitToTitleAsksBeforeReturningToTheStartMenu()
+		{
+			string screen = GameRun.run(GameplayTests.NEW_GAME + "Escape\nwait 1500\n" + down(3) + "Enter\nwait 1500\nEnter\nwait 3000\n");
+
+			int pause = screen.IndexOf("Return to Game\nHow to Play\nOptions\nExit to Title\n");
+			int question = screen.IndexOf("Progress since your last save \nwill be lost. Exit?\nOK\nCancel\n");
+			Assert.True(0 < pause && pause < question && question < screen.LastIndexOf(START_MENU), screen);
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using CloverLibrary.Common;
 using CloverLibrary.Save;
 using CommonLibrary;
 using CommonLibrary.common;
@@ -40,9 +41,9 @@ namespace Clover.Tests
 
 		/// <summary>
 		/// Forgets what the last game left in this process, as a new process starts without it: the shared
-		/// instances (made again on first use), the indexed objects, the primary controller, the loading
-		/// screens' flame (which draws with its game's sprite batch), the signed-in gamer and the sign-out
-		/// handlers of the games before.
+		/// instances (made again on first use), the newspapers and art unlocked, the indexed objects, the
+		/// primary controller and preferred control scheme, the loading screens' flame (which draws with its
+		/// game's sprite batch), the signed-in gamer and the sign-out handlers of the games before.
 		/// </summary>
 		private static void forgetLastGame()
 		{
@@ -50,7 +51,10 @@ namespace Clover.Tests
 			foreach (Type type in new[] { typeof(SceneManager), typeof(MapManager), typeof(Settings), typeof(XACTSoundManager) })
 				type.GetField("instance", SHARED).SetValue(null, null);
 			typeof(SaveManagerAbstract).GetField("instance", SHARED).SetValue(null, new SaveManager360());
+			foreach (Type type in new[] { typeof(NewspaperUnlockProgress), typeof(ArtUnlockProgress) })
+				type.GetField("instance", SHARED).SetValue(null, Activator.CreateInstance(type, true));
 			typeof(ControllerChange).GetField("primaryIndexSet", SHARED).SetValue(null, false);
+			ControlScheme.setPreferredScheme(null);
 			((IDictionary)typeof(ObjectIndex).GetField("objects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ObjectIndex.getInstance())).Clear();
 			GenericLoadingScene.flameCreator = null;
 			Array.Clear((Array)typeof(SignedInGamerCollection).GetField("gamers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Gamer.SignedInGamers));

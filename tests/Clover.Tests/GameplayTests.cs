@@ -17,7 +17,7 @@ namespace Clover.Tests
 	public class GameplayTests
 	{
 		/// <summary>New Game on the start menu, OK on the save notice, then the wait into SamsHouse.</summary>
-		private const string NEW_GAME = GameRun.TO_START_MENU + "Enter\nwait 2000\nEnter\nwait 4000\n";
+		internal const string NEW_GAME = GameRun.TO_START_MENU + "Enter\nwait 2000\nEnter\nwait 4000\n";
 
 		/// <summary>From the start, left against the wall at the front door, and use it.</summary>
 		private const string TO_VILLAGE = "Left 4500\nwait 300\nS\nwait 4000\n";

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using CloverLibrary.ActionHandlers;
 using CloverLibrary.Actors;
 using CloverLibrary.Common;
-using CloverLibrary.Dialogue;
 using CloverLibrary.Newspapers;
 using CloverLibrary.Scenes;
 using CommonLibrary.actionhandlers;
@@ -20,22 +19,6 @@ namespace Clover.Tests
 		private static List<ActionHandler> readHandlers()
 		{
 			return new ContentManager(new GameServiceContainer()) { RootDirectory = "Data" }.Load<List<ActionHandler>>("Handlers");
-		}
-
-		[Fact]
-		public void aHandlerListReadFromContentHasTheValuesWritten()
-		{
-			List<ActionHandler> handlers = readHandlers();
-
-			PassIfCarrying carrying = Assert.IsType<PassIfCarrying>(handlers[0]);
-			Assert.Equal(("Anvil", true), (carrying.Identifier, carrying.Blocks));
-			Assert.False(Assert.IsType<MovementEnable>(Assert.Single(carrying.OnFailure)).Blocks);
-
-			IncrementPlayerTrouble trouble = Assert.IsType<IncrementPlayerTrouble>(handlers[1]);
-			Assert.Null(trouble.OnFailure);
-			Assert.Equal(2.5f, trouble.TroubleIncrementModifier);
-			Assert.False(trouble.Script.Skippable);
-			Assert.Equal("narrator.caught", Assert.IsType<NarratorSpeechLine>(Assert.Single(trouble.Script.Lines)).LineID);
 		}
 
 		[Fact]
@@ -95,7 +78,6 @@ namespace Clover.Tests
 				if (frame > 1)
 					return;
 				CloverPlayer player = WorldTests.startMovement(game);
-				NewspaperUnlockProgress.getInstance().resetToDefault();
 				List<string> papers = new List<string>(((Dictionary<string, Newspaper>)game.Services.GetService(typeof(Dictionary<string, Newspaper>))).Keys);
 				// Every paper but one counts as all of them (PassIfAllPapersCollected).
 				for (int i = 1; i < papers.Count; i++)

@@ -69,8 +69,6 @@ namespace Clover.Tests
 			Assert.Contains("Harbour Paper", savedWorld.Split('|')[0]);
 			Assert.DoesNotContain("Apple", savedWorld);
 
-			// A new process knows no newspaper read.
-			NewspaperUnlockProgress.getInstance().resetToDefault();
 			string screen = GameRun.run(TO_START_MENU_AGAIN + "Down\nwait 300\nEnter\nwait 6000\nTab\nwait 1500\n", storage);
 
 			Assert.Equal("Village", MapManager.getInstance().ActiveMap.Name);

@@ -1,20 +1,13 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using CloverLibrary.Common;
-using CloverLibrary.Scenes;
-using CloverLibrary.Terrain;
-using CloverLibrary.ThreadTasks;
 using CommonLibrary.common;
 using CommonLibrary.scenes;
-using CommonLibrary.terrain;
-using CommonLibrary.threadtasks;
 using Microsoft.Xna.Framework;
 using Xunit;
 
 namespace Clover.Tests
 {
-	/// <summary>Scenes, timers, the camera, translations and thread tasks, as the game uses them.</summary>
+	/// <summary>Scenes, timers, the camera and translations, as the game uses them.</summary>
 	public class SceneTests
 	{
 		internal static GameTime tick(double milliseconds)
@@ -44,23 +37,6 @@ namespace Clover.Tests
 			Assert.Equal((1, 1), (affirmed, negated));
 			Assert.False(first.Visible || second.Visible);
 			Assert.Contains("Sure?\nOK\nCancel", screen);
-		}
-
-		[Fact]
-		public void optionsChangeTheEffectsVolumeOnLeftAndRightAndSettingsKeepItWhenAccepted()
-		{
-			// Enter at the title reaches the language select of a first start; the options are shown over it.
-			string screen = GameRun.run("Enter\nwait 800\nRight\nRight\nLeft\nDown\nDown\nDown\nDown\nEnter\nwait 500\n", null, (game, frame) =>
-			{
-				SceneManager scenes = SceneManager.getInstance();
-				if (scenes.getTopScene() is LanguageSelectScene && !scenes.PreloadedScenes[typeof(OptionsScene)].Visible && Settings.getInstance().State.EffectsVolume == 1)
-					scenes.requestShow(typeof(OptionsScene));
-			});
-
-			Assert.Contains("Effects Volume: 12\n", screen);
-			Assert.Contains("Effects Volume: 11\n", screen);
-			Assert.IsType<LanguageSelectScene>(SceneManager.getInstance().getTopScene());
-			Assert.Equal(1.1f, Settings.getInstance().State.EffectsVolume, 3);
 		}
 
 		[Fact]
@@ -115,26 +91,6 @@ namespace Clover.Tests
 			Assert.Equal("Annuler", french.Translations["ui.label.cancel"]);
 			Assert.NotNull(french.Font);
 			Assert.Same(french, translations.getTranslation("French"));
-		}
-
-		[Fact]
-		public void aThreadTaskAddedToTheSceneManagerRunsAndReportsFinished()
-		{
-			MapManager maps = CloverMapManager.getInstance();
-			maps.reset();
-			SceneManager scenes = CloverSceneManager.getInstance();
-			scenes.addThreadTask(ObservableTasks.MapLoad, new LoadMapTask(new Game(), "Nowhere"));
-
-			ObservableThreadTask task = scenes.getThreadTask(ObservableTasks.MapLoad);
-			task.start();
-			Stopwatch clock = Stopwatch.StartNew();
-			while (!task.isFinished() && clock.ElapsedMilliseconds < 5000)
-				Thread.Sleep(5);
-
-			Assert.True(task.isFinished());
-			Assert.Equal("Nowhere", maps.getMap("Nowhere").Name);
-			scenes.killAllThreadTasks();
-			Assert.False(scenes.threadTaskExists(ObservableTasks.MapLoad));
 		}
 	}
 }

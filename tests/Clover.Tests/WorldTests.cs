@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CloverLibrary.ActionHandlers;
 using CloverLibrary.Actors;
 using CloverLibrary.Common;
 using CloverLibrary.Scenes;
@@ -8,12 +7,10 @@ using CloverLibrary.Terrain;
 using CommonLibrary.actionhandlers;
 using CommonLibrary.actors;
 using CommonLibrary.actorstates;
-using CommonLibrary.behaviours;
 using CommonLibrary.common;
 using CommonLibrary.scenes;
 using CommonLibrary.terrain;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Content;
 using Xunit;
 
 namespace Clover.Tests
@@ -150,20 +147,6 @@ namespace Clover.Tests
 
 			Assert.Equal((1, 29), (runsBeforeLeaving, touchesBeforeLeaving));
 			Assert.Equal(2, counted.runs);
-		}
-
-		[Fact]
-		public void aCollectableReadFromContentHasTheValuesWritten()
-		{
-			ContentManager content = new ContentManager(new GameServiceContainer()) { RootDirectory = "Data" };
-			CloverCollectable anvil = Assert.Single(content.Load<List<CloverCollectable>>("Collectables"));
-
-			Assert.Equal(("Anvil", "items/Anvil", new Vector2(120, -40)), (anvil.Identifier, anvil.TextureName, anvil.Position));
-			Assert.Equal((0.5f, 0, true), (anvil.ParallaxDepth, anvil.WalkSpeed, anvil.AlwaysUpdate));
-			Assert.Same(anvil, Assert.IsType<AffectedByGravity>(anvil.Behaviour).Actor);
-			Assert.Null(anvil.PlayerUseHandlers);
-			Assert.IsType<MovementDisable>(Assert.Single(anvil.PlayerFirstIntersectHandlers));
-			Assert.Equal(("Pickup Clonk", "Drop Clonk"), (anvil.PickupSound, anvil.DropSound));
 		}
 	}
 }

@@ -8,19 +8,8 @@ namespace CommonLibrary.actionhandlers
 	/// first, then reads its own fields. The shared fields, in order: Blocks (ReadBoolean), then
 	/// OnFailure (ReadObject of List&lt;ActionHandler&gt;, "null" for none).
 	/// </summary>
-	/// <summary>
-	/// Reads a ActionHandler from map content.
-	/// </summary>
-	public class ActionHandlerContentReader : ContentTypeReader<ActionHandler>
+	public static class ActionHandlerContentReader
 	{
-		/// <summary>
-		/// An ActionHandler is always read as its own type; this reads nothing.
-		/// </summary>
-		protected override ActionHandler Read(ContentReader input, ActionHandler existingInstance)
-		{
-			return existingInstance;
-		}
-
 		public static void populateInstance(ContentReader input, ActionHandler existingInstance)
 		{
 			existingInstance.Blocks = input.ReadBoolean();

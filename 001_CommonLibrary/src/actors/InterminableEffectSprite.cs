@@ -12,10 +12,5 @@ namespace CommonLibrary.actors
 		public InterminableEffectSprite(Game game) : base(game)
 		{
 		}
-
-		protected override bool isFinished()
-		{
-			return false;
-		}
 	}
 }

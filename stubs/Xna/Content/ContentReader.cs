@@ -104,11 +104,11 @@ namespace Microsoft.Xna.Framework.Content
 					return new Rectangle(number(w[0]), number(w[1]), number(w[2]), number(w[3]));
 				case "Texture2D":
 					w = words(2);
-					return new Texture2D(null, number(w[0]), number(w[1])) { Name = assetName };
+					return new Texture2D(null, number(w[0]), number(w[1]));
 				case "SpriteFont":
 					w = words(2);
 					return new SpriteFont(number(w[0]), float.Parse(w[1], CultureInfo.InvariantCulture));
-				case "Effect": return new Effect(assetName);
+				case "Effect": return new Effect();
 				case "SoundEffect": return new SoundEffect(assetName);
 				case "List":
 				{

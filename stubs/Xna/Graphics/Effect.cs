@@ -4,20 +4,16 @@ using System.Collections.Generic;
 namespace Microsoft.Xna.Framework.Graphics
 {
 	/// <summary>
-	/// Shader that changes nothing: one technique of one pass, and parameters that keep the values set.
+	/// Shader that changes nothing: one technique of one pass, and parameters by name.
 	/// </summary>
 	public class Effect
 	{
-		/// <summary>Made by the content reader from an effect asset's name.</summary>
-		internal Effect(string name)
+		/// <summary>Made by the content reader from an effect asset.</summary>
+		internal Effect()
 		{
-			Name = name;
 			Parameters = new EffectParameterCollection();
 			CurrentTechnique = new EffectTechnique();
 		}
-
-		/// <summary>The asset name it was loaded from.</summary>
-		public string Name { get; set; }
 
 		public EffectParameterCollection Parameters { get; private set; }
 
@@ -56,18 +52,15 @@ namespace Microsoft.Xna.Framework.Graphics
 		}
 	}
 
-	/// <summary>One shader parameter; keeps the value last set.</summary>
+	/// <summary>One shader parameter; the value set changes nothing.</summary>
 	public class EffectParameter
 	{
-		internal float value;
-
 		internal EffectParameter()
 		{
 		}
 
 		public void SetValue(float value)
 		{
-			this.value = value;
 		}
 	}
 

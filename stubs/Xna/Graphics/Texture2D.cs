@@ -12,7 +12,7 @@ namespace Microsoft.Xna.Framework.Graphics
 		/// <summary>Text the image shows, or null.</summary>
 		internal List<string> text;
 
-		public Texture2D(GraphicsDevice graphicsDevice, int width, int height)
+		internal Texture2D(GraphicsDevice graphicsDevice, int width, int height)
 		{
 			Width = width;
 			Height = height;
@@ -25,9 +25,6 @@ namespace Microsoft.Xna.Framework.Graphics
 		public int Width { get; private set; }
 
 		public int Height { get; private set; }
-
-		/// <summary>A name for it; null unless set.</summary>
-		public string Name { get; set; }
 
 		public void Dispose()
 		{
