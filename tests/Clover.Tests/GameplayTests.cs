@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using CloverLibrary.Actors;
+using CloverLibrary.Common;
 using CloverLibrary.Scenes;
 using CloverLibrary.Terrain;
 using CommonLibrary.actors;
@@ -111,6 +112,54 @@ namespace Clover.Tests
 			Assert.Equal("Village", MapManager.getInstance().ActiveMap.Name);
 			Assert.Equal(140, player().Position.X);
 			Assert.Contains("sound: Door", screen);
+		}
+
+		[Fact]
+		public void afterTheHarbourPaperTheCollectionShowsItAndRefusesToBrowsePastEitherEnd()
+		{
+			string screen = GameRun.run(NEW_GAME + "S\nwait 1500\nEnter\nwait 1500\nEnter\nwait 1500\nEnter\nwait 1500\nS\nwait 1500\nLeft\nwait 1000\nRight\nwait 1000\nEnter\nwait 1500\n", each:
+				placeWhen(() => MapManager.getInstance().isInLimbo(ObjectIndex.getInstance().getObject("Newspaper Collection")), "SamsHouse", new Vector2(-140, -160))
+				+ placeWhen(() => MapManager.getInstance().isInLimbo(ObjectIndex.getInstance().getObject("Harbour Paper")), "SamsHouse", new Vector2(475, -160))).Replace("\r", "");
+
+			int collection = screen.IndexOf("the ships.\nDone\nNavigate\n");
+			Assert.True(collection >= 0, screen);
+			Assert.Contains("sound: Clonk Bad\nsound: Clonk Bad\nsound: Newspaper 16bit", screen.Substring(collection));
+		}
+
+		[Fact]
+		public void theEaselUnlocksArtWithTheUpsellInTrialAndTheDiarysSaveKeepsIt()
+		{
+			string storage = GameRun.newStorage();
+			string screen = GameRun.run(NEW_GAME + "S\nwait 1500\nEnter\nwait 5000\nEnter\nwait 1500\nS\nwait 1500\nEnter\nwait 3000\n", storage,
+				placeWhen(() => true, "SamsHouse", new Vector2(40, -160)) + placeWhen(() => ArtUnlockProgress.getInstance().isUnlocked(0), "SamsHouse", new Vector2(800, -160)));
+
+			int easel = screen.IndexOf("A half-finished painting of");
+			int upsell = screen.IndexOf("Buy the full game to see this");
+			Assert.True(easel >= 0 && upsell > easel && screen.IndexOf("Sam writes the day down in") > upsell, screen);
+			Assert.Matches("<Progress>\\s*<boolean>true</boolean>", System.IO.File.ReadAllText(System.IO.Path.Combine(storage, "CloverACT", "PlayerSettings.xml")));
+		}
+
+		[Fact]
+		public void theCaptainEndsACompleteGameWithThePlayTimeTheQuotesAndTheTitle()
+		{
+			System.Func<bool> gaolLoaded = () => ObjectIndex.getInstance().getObject("Cell Guard") is Actor guard && MapManager.getInstance().getMap("Gaol").containsActor(guard);
+			bool given = false;
+			string screen = GameRun.run(NEW_GAME + TO_VILLAGE + "Enter\nwait 1500\nS\nwait 1500\nEnter\nwait 75000\n", each: placeWhen(gaolLoaded, "Village", new Vector2(4840, 380)) + ((game, frame) =>
+			{
+				if (!given && gaolLoaded())
+				{
+					given = true;
+					NewspaperUnlockProgress.getInstance().unlockPaper("Harbour");
+					NewspaperUnlockProgress.getInstance().unlockPaper("Fair");
+					player().Bag.pickUp(0, (Collectable)ObjectIndex.getInstance().getObject("Shipbuilders Report"));
+					player().Bag.pickUp(1, (Collectable)ObjectIndex.getInstance().getObject("Gunpowder Recipe"));
+				}
+			})).Replace("\r", "");
+
+			int playTime = screen.IndexOf("Total play time: 0hrs 0mins ");
+			int quote = screen.IndexOf("Every quarrel begins with a small word.");
+			int charity = screen.IndexOf("Thank you for playing.");
+			Assert.True(0 < playTime && playTime < quote && quote < charity && screen.IndexOf("\nNew Game\n", charity) > charity, screen);
 		}
 	}
 }
