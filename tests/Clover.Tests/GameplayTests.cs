@@ -112,5 +112,55 @@ namespace Clover.Tests
 			Assert.Equal(140, player().Position.X);
 			Assert.Contains("sound: Door", screen);
 		}
+
+		[Fact]
+		public void spaceOnTheGroundJumpsOnceAndASecondPressInTheAirDoesNothing()
+		{
+			float highest = float.MaxValue;
+			string screen = GameRun.run(NEW_GAME + "Space\nwait 300\nSpace\nwait 2000\n", each: (game, frame) =>
+			{
+				if (SceneManager.getInstance().getTopScene() is MovementScene)
+					highest = System.Math.Min(highest, player().Position.Y);
+			});
+
+			Assert.Equal(2, screen.Split("sound: Jump").Length);
+			Assert.True(highest < -300);
+		}
+
+		[Fact]
+		public void theAppleUsedOnTheFishermanLeavesTheBagAndHisLineFollows()
+		{
+			string screen = GameRun.run(NEW_GAME + "Right 500\nwait 300\nS\nwait 700\nS\nwait 1500\n", each:
+				placeWhen(() => player().Bag.containsItem((Collectable)ObjectIndex.getInstance().getObject("Apple")) == 0 && MapManager.getInstance().getMap("Village").isDynamicContentLoaded(), "Village", new Vector2(790, 380)));
+
+			Assert.Equal(-1, player().Bag.containsItem((Collectable)ObjectIndex.getInstance().getObject("Apple")));
+			Assert.Contains("An apple! Thank you.", screen);
+		}
+
+		[Fact]
+		public void theAppleIsDroppedAtAnEmptySpotButRefusedInTrouble()
+		{
+			// Placed right of the Orchard Tree, a step into the Farm Dog gives the trouble, which drains within a second.
+			string screen = GameRun.run(NEW_GAME + "Right 500\nwait 300\nS\nwait 700\nRight 200\nS\nwait 2000\nS\nwait 1000\n", each:
+				placeWhen(() => player().Bag.containsItem((Collectable)ObjectIndex.getInstance().getObject("Apple")) == 0 && MapManager.getInstance().getMap("Village").isDynamicContentLoaded(), "Village", new Vector2(1510, 380)));
+
+			Collectable apple = (Collectable)ObjectIndex.getInstance().getObject("Apple");
+			Assert.Equal(-1, player().Bag.containsItem(apple));
+			Assert.True(MapManager.getInstance().ActiveMap.containsActor(apple));
+			int refused = screen.IndexOf("sound: Clonk Bad");
+			Assert.True(screen.IndexOf("sound: Dog Bark") < refused && refused < screen.IndexOf("sound: Drop"));
+		}
+
+		[Fact]
+		public void theParrotDroppedRepeatsTheLastLineHeard()
+		{
+			string screen = GameRun.run(NEW_GAME + "S\nwait 700\nLeft 550\nwait 300\nS\nwait 1500\nEnter\nwait 1500\nEnter\nwait 1500\nRight 550\nwait 300\nS\nwait 1000\n", each:
+				placeWhen(() => MapManager.getInstance().getMap("Village").isDynamicContentLoaded(), "Village", new Vector2(600, 380)));
+
+			Assert.Equal(-1, player().Bag.containsItem((Collectable)ObjectIndex.getInstance().getObject("Parrot")));
+			string dropped = screen.Substring(screen.LastIndexOf("\nParrot"));
+			Assert.Contains("sound: dialogue.Baker.bread", dropped);
+			Assert.Contains("Nothing beats warm bread.", dropped);
+		}
 	}
 }
