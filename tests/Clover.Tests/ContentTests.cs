@@ -9,17 +9,10 @@ namespace Clover.Tests
 	/// <summary>Content loading as the game does it, on the shipped content.</summary>
 	public class ContentTests
 	{
-		private static ContentManager newContent()
-		{
-			ContentManager content = new ContentManager(new GameServiceContainer());
-			content.RootDirectory = "Content";
-			return content;
-		}
-
 		[Fact]
 		public void newspapersLoadAsCloverGameLoadsThem()
 		{
-			Dictionary<string, Newspaper> newspapers = newContent().Load<Dictionary<string, Newspaper>>("Newspapers");
+			Dictionary<string, Newspaper> newspapers = new ContentManager(new GameServiceContainer()) { RootDirectory = "Content" }.Load<Dictionary<string, Newspaper>>("Newspapers");
 
 			Assert.Equal(new[] { "Harbour", "Fair", "Storm" }, newspapers.Keys);
 			Assert.Equal("Summer", newspapers["Fair"].Date);

@@ -24,9 +24,27 @@ namespace Clover.Tests
 		/// <summary>From the start, left against the wall at the front door, and use it.</summary>
 		private const string TO_VILLAGE = "Left 4500\nwait 300\nS\nwait 4000\n";
 
+		/// <summary>From the start, right to the Apple, and use it.</summary>
+		internal const string PICK_UP_APPLE = "Right 340\nwait 300\nS\n";
+
 		private static CloverPlayer player()
 		{
 			return (CloverPlayer)MapManager.getInstance().ActiveMap.Player;
+		}
+
+		private static Collectable item(string identifier)
+		{
+			return (Collectable)ObjectIndex.getInstance().getObject(identifier);
+		}
+
+		private static bool villageLoaded()
+		{
+			return MapManager.getInstance().getMap("Village").isDynamicContentLoaded();
+		}
+
+		private static bool gaolLoaded()
+		{
+			return ObjectIndex.getInstance().getObject("Cell Guard") is Actor guard && MapManager.getInstance().getMap("Gaol").containsActor(guard);
 		}
 
 		/// <summary>Moves the player once the condition holds (a walk whose length would hang on the frame rate).</summary>
@@ -70,9 +88,9 @@ namespace Clover.Tests
 		[Fact]
 		public void walkingRightThenUsingPutsTheAppleInTheBag()
 		{
-			string screen = GameRun.run(NEW_GAME + "Right 340\nwait 300\nS\nwait 1000\n");
+			string screen = GameRun.run(NEW_GAME + PICK_UP_APPLE + "wait 1000\n");
 
-			Collectable apple = (Collectable)ObjectIndex.getInstance().getObject("Apple");
+			Collectable apple = item("Apple");
 			Assert.Equal(0, player().Bag.containsItem(apple));
 			Assert.False(MapManager.getInstance().ActiveMap.containsActor(apple));
 			Assert.Contains("\nApple\n", screen.Replace("\r", ""));
@@ -82,7 +100,7 @@ namespace Clover.Tests
 		public void theBakersDialogueAdvancesAndCloses()
 		{
 			string screen = GameRun.run(NEW_GAME + "S\nwait 1500\nEnter\nwait 1500\nEnter\nwait 1500\n", each:
-				placeWhen(() => MapManager.getInstance().getMap("Village").isDynamicContentLoaded(), "Village", new Vector2(380, 380)));
+				placeWhen(villageLoaded, "Village", new Vector2(380, 380)));
 
 			int first = screen.IndexOf("Hello, Sam! Fresh from the");
 			int second = screen.IndexOf("Nothing beats warm bread.");
@@ -96,7 +114,7 @@ namespace Clover.Tests
 		{
 			string shakes = string.Concat(System.Linq.Enumerable.Repeat("S\nwait 300\n", 6));
 			string screen = GameRun.run(NEW_GAME + TO_VILLAGE + "Enter\nwait 1500\n" + shakes + "wait 5000\nEnter\nwait 1500\nEnter\nwait 1500\nEnter\nwait 1500\n",
-				each: placeWhen(() => ObjectIndex.getInstance().getObject("Cell Guard") is Actor guard && MapManager.getInstance().getMap("Gaol").containsActor(guard), "Village", new Vector2(1390, 380)));
+				each: placeWhen(gaolLoaded, "Village", new Vector2(1390, 380)));
 
 			Assert.Equal("Gaol", MapManager.getInstance().ActiveMap.Name);
 			Assert.Equal(2500, player().Position.X);
@@ -169,7 +187,6 @@ namespace Clover.Tests
 		[Fact]
 		public void theCaptainEndsACompleteGameWithThePlayTimeTheQuotesAndTheTitle()
 		{
-			System.Func<bool> gaolLoaded = () => ObjectIndex.getInstance().getObject("Cell Guard") is Actor guard && MapManager.getInstance().getMap("Gaol").containsActor(guard);
 			bool given = false;
 			string screen = GameRun.run(NEW_GAME + TO_VILLAGE + "Enter\nwait 1500\nS\nwait 1500\nEnter\nwait 75000\n", each: placeWhen(gaolLoaded, "Village", new Vector2(4840, 380)) + ((game, frame) =>
 			{
@@ -178,8 +195,8 @@ namespace Clover.Tests
 					given = true;
 					NewspaperUnlockProgress.getInstance().unlockPaper("Harbour");
 					NewspaperUnlockProgress.getInstance().unlockPaper("Fair");
-					player().Bag.pickUp(0, (Collectable)ObjectIndex.getInstance().getObject("Shipbuilders Report"));
-					player().Bag.pickUp(1, (Collectable)ObjectIndex.getInstance().getObject("Gunpowder Recipe"));
+					player().Bag.pickUp(0, item("Shipbuilders Report"));
+					player().Bag.pickUp(1, item("Gunpowder Recipe"));
 				}
 			})).Replace("\r", "");
 
@@ -206,10 +223,10 @@ namespace Clover.Tests
 		[Fact]
 		public void theAppleUsedOnTheFishermanLeavesTheBagAndHisLineFollows()
 		{
-			string screen = GameRun.run(NEW_GAME + "Right 340\nwait 300\nS\nwait 700\nS\nwait 1500\n", each:
-				placeWhen(() => player().Bag.containsItem((Collectable)ObjectIndex.getInstance().getObject("Apple")) == 0 && MapManager.getInstance().getMap("Village").isDynamicContentLoaded(), "Village", new Vector2(790, 380)));
+			string screen = GameRun.run(NEW_GAME + PICK_UP_APPLE + "wait 700\nS\nwait 1500\n", each:
+				placeWhen(() => player().Bag.containsItem(item("Apple")) == 0 && villageLoaded(), "Village", new Vector2(790, 380)));
 
-			Assert.Equal(-1, player().Bag.containsItem((Collectable)ObjectIndex.getInstance().getObject("Apple")));
+			Assert.Equal(-1, player().Bag.containsItem(item("Apple")));
 			Assert.Contains("An apple! Thank you.", screen);
 		}
 
@@ -217,10 +234,10 @@ namespace Clover.Tests
 		public void theAppleIsDroppedAtAnEmptySpotButRefusedInTrouble()
 		{
 			// Placed right of the Orchard Tree, a step into the Farm Dog gives the trouble, which drains within a second.
-			string screen = GameRun.run(NEW_GAME + "Right 340\nwait 300\nS\nwait 700\nRight 200\nS\nwait 2000\nS\nwait 1000\n", each:
-				placeWhen(() => player().Bag.containsItem((Collectable)ObjectIndex.getInstance().getObject("Apple")) == 0 && MapManager.getInstance().getMap("Village").isDynamicContentLoaded(), "Village", new Vector2(1510, 380)));
+			string screen = GameRun.run(NEW_GAME + PICK_UP_APPLE + "wait 700\nRight 200\nS\nwait 2000\nS\nwait 1000\n", each:
+				placeWhen(() => player().Bag.containsItem(item("Apple")) == 0 && villageLoaded(), "Village", new Vector2(1510, 380)));
 
-			Collectable apple = (Collectable)ObjectIndex.getInstance().getObject("Apple");
+			Collectable apple = item("Apple");
 			Assert.Equal(-1, player().Bag.containsItem(apple));
 			Assert.True(MapManager.getInstance().ActiveMap.containsActor(apple));
 			int refused = screen.IndexOf("sound: Clonk Bad");
@@ -231,9 +248,9 @@ namespace Clover.Tests
 		public void theParrotDroppedRepeatsTheLastLineHeard()
 		{
 			string screen = GameRun.run(NEW_GAME + "S\nwait 700\nLeft 420\nwait 300\nS\nwait 1500\nEnter\nwait 1500\nEnter\nwait 1500\nRight 420\nwait 300\nS\nwait 1000\n", each:
-				placeWhen(() => MapManager.getInstance().getMap("Village").isDynamicContentLoaded(), "Village", new Vector2(600, 380)));
+				placeWhen(villageLoaded, "Village", new Vector2(600, 380)));
 
-			Assert.Equal(-1, player().Bag.containsItem((Collectable)ObjectIndex.getInstance().getObject("Parrot")));
+			Assert.Equal(-1, player().Bag.containsItem(item("Parrot")));
 			string dropped = screen.Substring(screen.LastIndexOf("\nParrot"));
 			Assert.Contains("sound: dialogue.Baker.bread", dropped);
 			Assert.Contains("Nothing beats warm bread.", dropped);

@@ -25,7 +25,7 @@ namespace Clover.Tests
 		/// New game (OK on the save notice), the Apple picked up, left to the wall, back right to the Harbour paper,
 		/// read it and the two lines on finding it, left to the front door and out to the Village, the Cell Guard's greeting closed.
 		/// </summary>
-		private const string NEW_GAME_TO_VILLAGE = "Enter\nwait 1500\nEnter\nwait 5000\nRight 340\nwait 300\nS\nwait 1000\n"
+		private const string NEW_GAME_TO_VILLAGE = "Enter\nwait 1500\nEnter\nwait 5000\n" + GameplayTests.PICK_UP_APPLE + "wait 1000\n"
 			+ "Left 5000\nwait 300\nRight 700\nwait 500\nS\nwait 1500\nEnter\nwait 1000\nEnter\nwait 1000\nEnter\nwait 1000\nLeft 5000\nwait 300\nS\nwait 4000\nEnter\nwait 1500\n";
 
 		private static CloverPlayer player()

@@ -14,8 +14,9 @@ namespace Microsoft.Xna.Framework.Input
 	/// pauses, <c>signout</c> signs the gamer out, <c>cancel signin</c> and <c>cancel storage</c> have the player
 	/// close the next sign-in or storage selector without choosing; other lines are ignored. Each hold is
 	/// followed by 50 ms released, and a hold or that gap lasts until the game has read the key's or pad's
-	/// state at least once, so a slow frame loses no press. The script moves on when the game reads the state or asks whether it
-	/// has <see cref="Ended"/>, on the game's own thread, which is where the sign-out event is raised.
+	/// state at least once, so a slow frame loses no press. The script moves on when the game reads the state
+	/// or asks whether it has <see cref="Ended"/>, on the game's own thread, which is where the sign-out event
+	/// is raised.
 	/// </summary>
 	internal static class InputFeed
 	{
