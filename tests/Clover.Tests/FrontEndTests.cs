@@ -51,16 +51,24 @@ namespace Clover.Tests
 		}
 
 		[Fact]
-		public void aDeclinedSignInAnsweredOKGoesOnToTheStartMenuWithoutSaving()
+		public void aDeclinedSignInAnsweredOKGoesOnToTheStartMenuWithoutSavingWhereThePauseMenusExitLeavesOnlyOnSelect()
 		{
 			string storage = GameRun.newStorage();
-			string screen = GameRun.run("cancel signin\nwait 1000\nEnter\nwait 2000\n" + GameRun.TO_START_MENU, storage);
+			// A new game, then on the pause menu's Exit to Title: Left and Back, then again and Enter.
+			string toExit = "Escape\nwait 1500\n" + down(3);
+			string screen = GameRun.run("cancel signin\nwait 1000\nEnter\nwait 2000\n" + GameRun.TO_START_MENU + "Enter\nwait 8000\n"
+				+ toExit + "Left\nwait 1500\nEscape\nwait 1500\n" + toExit + "Enter\nwait 3000\n", storage);
 
 			int prompt = screen.IndexOf("You are not saving.");
 			int language = screen.IndexOf(LANGUAGE_SELECT);
 			int menu = screen.IndexOf("Purchase Full Game\nExit Game\n");
 			Assert.True(0 < prompt && prompt < language && language < menu, screen);
 			Assert.False(Directory.Exists(storage));
+			const string PAUSE = "Return to Game\nHow to Play\nOptions\nExit to Title\n";
+			int pause = screen.IndexOf(PAUSE, menu);
+			int again = screen.IndexOf(PAUSE, pause + 1);
+			Assert.True(menu < pause && pause < again && again < screen.IndexOf(START_MENU, again), screen);
+			Assert.DoesNotContain("will be lost", screen);
 		}
 
 		[Fact]
@@ -71,11 +79,12 @@ namespace Clover.Tests
 			string toOptions = down(3) + "Enter\nwait 1500\n";
 			string toLanguage = toOptions + down(3);
 
-			// The effects volume, the first item, up twice and down once, then the language.
-			string first = GameRun.run(GameRun.TO_START_MENU + toOptions + "Right\nwait 300\nRight\nwait 300\nLeft\nwait 300\n" + down(3)
+			// The effects volume, the first item, up past its top, down twice and up once, then the language.
+			string first = GameRun.run(GameRun.TO_START_MENU + toOptions + "Right\nwait 300\nLeft\nwait 300\nLeft\nwait 300\nRight\nwait 300\n" + down(3)
 				+ "Right\nwait 500\nDown\nwait 300\nEnter\nwait 1000\n", storage);
-			int louder = first.IndexOf("Effects Volume: 12\n");
-			Assert.True(0 < louder && louder < first.IndexOf("Effects Volume: 11\n", louder), first);
+			int quieter = first.IndexOf("Effects Volume: 8\n");
+			Assert.True(0 < quieter && quieter < first.IndexOf("Effects Volume: 9\n", quieter), first);
+			Assert.DoesNotContain("Effects Volume: 11", first);
 			Assert.Contains("<LanguageKey>French</LanguageKey>", File.ReadAllText(settings));
 
 			string second = GameRun.run("wait 1000\nEnter\nwait 20000\n" + toLanguage + "Right\nwait 500\nEscape\nwait 1500\n", storage);
@@ -85,7 +94,7 @@ namespace Clover.Tests
 			Assert.Contains("Español\nAceptar los cambios", second);
 			Assert.Contains(FRENCH_MENU, second.Substring(second.LastIndexOf("--- frame")));
 			Assert.Contains("<LanguageKey>French</LanguageKey>", File.ReadAllText(settings));
-			Assert.Equal(1.1f, CommonLibrary.common.Settings.getInstance().State.EffectsVolume, 3);
+			Assert.Equal(0.9f, CommonLibrary.common.Settings.getInstance().State.EffectsVolume, 3);
 		}
 
 		[Fact]

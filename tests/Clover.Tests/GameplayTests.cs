@@ -18,8 +18,8 @@ namespace Clover.Tests
 	/// <summary>A new game played by typed input on the shipped maps (where things are: the maps' lists).</summary>
 	public class GameplayTests
 	{
-		/// <summary>New Game on the start menu, OK on the save notice, then the wait into SamsHouse.</summary>
-		internal const string NEW_GAME = GameRun.TO_START_MENU + "Enter\nwait 2000\nEnter\nwait 4000\n";
+		/// <summary>New Game on the start menu, OK on the save notice, then the wait into SamsHouse while the save book turns.</summary>
+		internal const string NEW_GAME = GameRun.TO_START_MENU + "Enter\nwait 2000\nEnter\nwait 6000\n";
 
 		/// <summary>From the start, left against the wall at the front door, and use it.</summary>
 		private const string TO_VILLAGE = "Left 4500\nwait 300\nS\nwait 4000\n";

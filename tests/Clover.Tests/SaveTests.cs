@@ -25,7 +25,7 @@ namespace Clover.Tests
 		/// New game (OK on the save notice), the Apple picked up, left to the wall, back right to the Harbour paper,
 		/// read it and the two lines on finding it, left to the front door and out to the Village, the Cell Guard's greeting closed.
 		/// </summary>
-		private const string NEW_GAME_TO_VILLAGE = "Enter\nwait 1500\nEnter\nwait 5000\n" + GameplayTests.PICK_UP_APPLE + "wait 1000\n"
+		private const string NEW_GAME_TO_VILLAGE = "Enter\nwait 1500\nEnter\nwait 7000\n" + GameplayTests.PICK_UP_APPLE + "wait 1000\n"
 			+ "Left 5000\nwait 300\nRight 700\nwait 500\nS\nwait 1500\nEnter\nwait 1000\nEnter\nwait 1000\nEnter\nwait 1000\nLeft 5000\nwait 300\nS\nwait 4000\nEnter\nwait 1500\n";
 
 		private static CloverPlayer player()
@@ -42,16 +42,21 @@ namespace Clover.Tests
 				+ string.Join(",", actors.Select(actor => actor.Identifier));
 		}
 
+		/// <summary>An actor of a type that saves do not list, so a save holding it cannot be written.</summary>
+		private sealed class Unlisted : CloverNonPlayerCharacter
+		{
+		}
+
 		[Fact]
-		public void aGameSavedInTheVillageResumesThereWithTheSameBagLimboMapsAndNewspapers()
+		public void aGameSavedInTheVillageResumesThereWithTheSameBagLimboMapsAndNewspapersAndAFailedSaveAfterItKeepsIt()
 		{
 			string storage = GameRun.newStorage();
-			SaveTask save = null;
-			int settled = 0;
+			SaveTask save = null, failed = null;
+			int settled = 0, savedFrame = 0, reportedFrame = 0;
 			Vector2 savedAt = Vector2.Zero;
 			double playTime = 0;
 			string savedWorld = null;
-			GameRun.run(GameRun.TO_START_MENU + NEW_GAME_TO_VILLAGE, storage, (game, frame) =>
+			GameRun.run(GameRun.TO_START_MENU + NEW_GAME_TO_VILLAGE + "wait 6000\n", storage, (game, frame) =>
 			{
 				Map map = MapManager.getInstance().ActiveMap;
 				// Saved as the autosave does, once the player stands in the Village.
@@ -63,9 +68,20 @@ namespace Clover.Tests
 					savedWorld = world();
 					save = new SaveTask();
 					save.start();
+					savedFrame = frame;
+				}
+				// Once the save book has gone, a save that fails.
+				else if (save != null && failed == null && save.isFinished() && !SaveManagerAbstract.getInstance().wasSaveRequested())
+				{
+					reportedFrame = frame;
+					MapManager.getInstance().Limbo.Add(new Unlisted());
+					failed = new SaveTask();
+					failed.start();
 				}
 			});
-			Assert.True(save != null && save.isFinished());
+			Assert.True(failed != null && failed.isFinished());
+			// The book turns at least twice, about four seconds, before the save is reported.
+			Assert.True(reportedFrame - savedFrame > 120, (reportedFrame - savedFrame).ToString());
 			Assert.Contains("Harbour Paper", savedWorld.Split('|')[0]);
 			Assert.DoesNotContain("Apple", savedWorld);
 
@@ -113,7 +129,7 @@ namespace Clover.Tests
 			string storage = GameRun.newStorage();
 			// At the start menu the device is pulled out; Back on the storage prompt, OK to go on without saving.
 			string screen = GameRun.run(GameRun.TO_START_MENU + "wait 4000\nEscape\nwait 1500\nEnter\nwait 1500\n"
-				+ "Enter\nwait 5000\nRight 3000\nwait 300\nS\nwait 1500\nEnter\nwait 3000\n", storage, (game, frame) =>
+				+ "Enter\nwait 7000\nRight 3000\nwait 300\nS\nwait 1500\nEnter\nwait 3000\n", storage, (game, frame) =>
 			{
 				if (SceneManager.getInstance().getTopScene() is StartMenuScene && Directory.Exists(Path.Combine(storage, "CloverACT")))
 					Directory.Delete(storage, true);

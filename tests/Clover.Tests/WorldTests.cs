@@ -71,6 +71,15 @@ namespace Clover.Tests
 		}
 
 		[Fact]
+		public void aBaddiesHitboxIsNarrowerAndShorterThanItsDrawingAndEndsAtItsDrawnBottom()
+		{
+			CloverBaddie dog = new CloverBaddie() { TextureName = "people/Farm Dog", Position = new Vector2(1600, 520) };
+			dog.loadContent(new Microsoft.Xna.Framework.Content.ContentManager(new GameServiceContainer()) { RootDirectory = "Content" });
+
+			Assert.Equal(new Rectangle(1620, 536, 60, 64), dog.getIntersectionBounds());
+		}
+
+		[Fact]
 		public void movingThePlayerToAnotherMapBoundsTheCameraByThatMap()
 		{
 			Camera camera = null;

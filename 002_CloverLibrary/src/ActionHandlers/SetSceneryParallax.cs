@@ -123,7 +123,8 @@ namespace CloverLibrary.ActionHandlers
 
         protected void cleanUp(List<SceneryTile> tiles, List<int> indicesToRemove)
         {
-            for (int i = 0; i < indicesToRemove.Count; i++)
+            // From the highest index down, so a removal does not shift the tiles still to go.
+            for (int i = indicesToRemove.Count - 1; i >= 0; i--)
             {
                 tiles.RemoveAt(indicesToRemove[i]);
             }

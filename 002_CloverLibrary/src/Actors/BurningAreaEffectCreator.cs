@@ -192,6 +192,8 @@ namespace CloverLibrary.Actors
 					// Initial fires skip the grow-in and appear at full size.
 					this.lastSprite.Scale = 1f;
 				}
+				// None of them is the newest flame that Update grows in.
+				this.lastSprite = null;
 			}
 			}
 

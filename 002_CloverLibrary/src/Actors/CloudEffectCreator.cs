@@ -56,10 +56,9 @@ namespace CloverLibrary.Actors
 
             var boundsX = (int)this.Position.X;
             var boundsY = (int)this.Position.Y;
-            // CloudLife is divided as whole seconds first: 2500 ms with VelocityXMax 20 gives 20 *
-            // 2 = 40, and anything under 1000 ms gives 0.
-            maxWidth = VelocityXMax * (CloudLife / 1000);
-            maxHeight = VelocityYMax * (CloudLife / 1000);
+            // CloudLife in seconds: 2500 ms with VelocityXMax 20 gives 20 * 2.5 = 50.
+            maxWidth = (int)(VelocityXMax * (CloudLife / 1000f));
+            maxHeight = (int)(VelocityYMax * (CloudLife / 1000f));
 
             // A negative extent is made positive and the box moved left or up by that amount, so
             // the box always covers the travel.

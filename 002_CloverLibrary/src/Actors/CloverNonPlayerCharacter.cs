@@ -49,9 +49,9 @@ namespace CloverLibrary.Actors
             int horizontalInflator = -( int ) ( r.Width * 0.2 );
             int verticalInflator = -( int ) ( r.Height * 0.1 );
             r.Inflate( horizontalInflator, verticalInflator );
-            // verticalInflator is negative, so this moves the box down by twice its size, lining
-            // its bottom up with the drawn bottom.
-            r.Offset( 0, -( verticalInflator * 2 ) );
+            // verticalInflator is negative, so this moves the box down by its size, lining its
+            // bottom up with the drawn bottom.
+            r.Offset( 0, -verticalInflator );
             return r;
         }
     }

@@ -78,8 +78,8 @@ namespace CloverLibrary.Actors
 
             // Linear interpolation by the fraction of the step that has passed, for example 113 +
             // (255-113)×0.5 = 184 halfway through.
-            this.flameColour.A = (byte)(this.currentAlpha + (byte)((this.nextAlpha - this.currentAlpha) * (this.timeElapsed / this.currentDuration)));
-            this.flameColour.G = (byte)(this.currentGreen + (byte)((this.nextGreen - this.currentGreen) * (this.timeElapsed / this.currentDuration)));
+            this.flameColour.A = (byte)(this.currentAlpha + (int)((this.nextAlpha - this.currentAlpha) * (this.timeElapsed / this.currentDuration)));
+            this.flameColour.G = (byte)(this.currentGreen + (int)((this.nextGreen - this.currentGreen) * (this.timeElapsed / this.currentDuration)));
 
             this.backgroundPosition = this.Position;
             // The glow is centred on the current animation frame at the sprite's scale.

@@ -81,9 +81,12 @@ namespace CloverLibrary.Actors {
         
         private Vector2 getDirection() {
             Vector2 vector = getVectorFromPlayerToPendantPoint();
-            // When the player stands exactly on the point the vector is zero, and normalising it
-            // gives NaN components.
-            vector.Normalize();
+            // When the player stands exactly on the point the vector is zero and is left so, as
+            // normalising it gives NaN components.
+            if (vector != Vector2.Zero)
+            {
+                vector.Normalize();
+            }
             return vector;
         }
         

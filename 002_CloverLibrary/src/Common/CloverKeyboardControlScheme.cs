@@ -29,7 +29,7 @@ namespace CloverLibrary.Common
             this.inventory = Game.Content.Load<Texture2D>("graphics/buttons/Key Tab");
             this.jump = Game.Content.Load<Texture2D>("graphics/buttons/Key Space");
             this.move = Game.Content.Load<Texture2D>("graphics/buttons/Key Arrows");
-            this.pause = Game.Content.Load<Texture2D>("graphics/buttons/Key Enter");
+            this.pause = Game.Content.Load<Texture2D>("graphics/buttons/Key Esc");
             this.use = Game.Content.Load<Texture2D>("graphics/buttons/Key CTRL");
 
             this.aKey = Game.Content.Load<Texture2D>("graphics/buttons/Key A");

@@ -185,9 +185,9 @@ namespace CloverLibrary.Save
 
                 FileStream fileStream = null;
 
-                // Any failure, including a failed serialization, is discarded. A partially written
-                // file may be left behind, because FileMode.Create truncates the file before
-                // writing.
+                // Any failure, including a failed serialization, is discarded. The state is
+                // serialized in memory first, so a failed serialization leaves the previous save
+                // as it was.
                 try
                 {
                     String fullname = getGameSaveFilename();
@@ -195,11 +195,12 @@ namespace CloverLibrary.Save
 
                     OpenContainer();
 
-                    // FileMode.Create replaces any previous save, so an error part-way through
-                    // loses the old file.
-                    fileStream = File.Open(fullname, FileMode.Create);
+                    MemoryStream serialized = new MemoryStream();
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveState), getSerializableTypes());
-                    serializer.Serialize(fileStream, state);
+                    serializer.Serialize(serialized, state);
+                    // FileMode.Create replaces any previous save.
+                    fileStream = File.Open(fullname, FileMode.Create);
+                    serialized.WriteTo(fileStream);
                 }
                 #pragma warning disable 168
                 catch (Exception exception)
@@ -243,9 +244,11 @@ namespace CloverLibrary.Save
 
                     OpenContainer();
 
-                    fileStream = File.Open(fullname, FileMode.Create);
+                    MemoryStream serialized = new MemoryStream();
                     XmlSerializer serializer = new XmlSerializer(typeof(CloverSettingsState), getSerializableTypes());
-                    serializer.Serialize(fileStream, state);
+                    serializer.Serialize(serialized, state);
+                    fileStream = File.Open(fullname, FileMode.Create);
+                    serialized.WriteTo(fileStream);
                 }
                 #pragma warning disable 168
                 catch (Exception exception)
@@ -285,9 +288,15 @@ namespace CloverLibrary.Save
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveState), getSerializableTypes());
                     // The stream is not rewound or truncated before writing. This only works
                     // because of the single-write guard above.
-                    serializer.Serialize(memoryStream, state);
-                    saving = false;
-                    savedToRAM = true;
+                    try
+                    {
+                        serializer.Serialize(memoryStream, state);
+                        savedToRAM = true;
+                    }
+                    finally
+                    {
+                        saving = false;
+                    }
                 }
             }
         }

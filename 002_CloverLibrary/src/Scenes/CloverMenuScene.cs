@@ -131,8 +131,9 @@ namespace CloverLibrary.Scenes
             menuItemY = (camera.getViewableArea().Height * 0.05f) + (menuItemHeight * currentItem) + ((menuItemHeight / 2f) - (menuItemDimensions.Y / 2f));
 
             // Adding menuItemY to (height - menuItemY) just gives the viewable height, so the
-            // offset runs from the full screen height down to zero as the 200 ms timer completes.
-            yOffsets[currentItem] = (menuItemY + (camera.getViewableArea().Height - menuItemY)) * dropTimer.PercentCompleteInverse();
+            // offset runs from the full screen height above up to zero as the 200 ms timer
+            // completes.
+            yOffsets[currentItem] = -(menuItemY + (camera.getViewableArea().Height - menuItemY)) * dropTimer.PercentCompleteInverse();
         }
 
         /// <summary>
@@ -390,8 +391,11 @@ namespace CloverLibrary.Scenes
         {
             Vector2 maxBackgroundDimensions = getMaxBackgroundDimensions();
 
+            renderTargets.ForEach(target => target.Dispose());
+            renderedItems.ForEach(item => item.Dispose());
             renderTargets.Clear();
             renderedItems.Clear();
+            if (previousScene != null) previousScene.Dispose();
 
             for (int i = 0; i < menu.getMenuItems().Count; i++)
             {
@@ -425,7 +429,7 @@ namespace CloverLibrary.Scenes
                 menuItemY = (camera.getViewableArea().Height * 0.05f) + menuArea.Y + (menuItemHeight * i) + ((menuItemHeight / 2f) - (menuItemDimensions.Y / 2f));
 
                 Vector2 menuItemPosition = camera.getTopLeftIfICentreThis(menuItemDimensions);
-                Vector2 menuPosition = new Vector2(menuItemPosition.X + menuItemX, menuItemY);
+                Vector2 menuPosition = new Vector2(menuItemPosition.X + menuItemX, menuItemY + yOffsets[i]);
 
                 getSpriteBatch().Draw(renderedItems[i], menuPosition, tint);
 

@@ -86,7 +86,7 @@ namespace CloverLibrary.Scenes
             }
             else if ( ( Player.State is Standing ) || ( Player.State is WalkingLeft ) || ( Player.State is RunningLeft ) )
             {
-                if ( CurrentControlScheme.rightInstigated( controllers ) )
+                if ( CurrentControlScheme.rightInstigated( controllers ) && !CurrentControlScheme.leftInstigated( controllers ) )
                 {
                     Player.State = new WalkingRight( Player, CurrentControlScheme.getHorizontalMagnitude( controllers ) );
                 }
@@ -108,9 +108,9 @@ namespace CloverLibrary.Scenes
 
                 // Square root of the square is the absolute horizontal speed, e.g. -250 gives 250.
                 float moveSpeed = (float)Math.Sqrt( previousVelocity.X * previousVelocity.X );
-                // Running is allowed once the walk state is at top speed or the player already
-                // moves at least at walk speed.
-                if ( currentState.isAtTopSpeed() || ( moveSpeed >= Player.WalkSpeed ) )
+                // Running is allowed, unless the player has just stopped, once the walk state is
+                // at top speed or the player already moves at least at walk speed.
+                if ( Player.State == currentState && ( currentState.isAtTopSpeed() || ( moveSpeed >= Player.WalkSpeed ) ) )
                 {
                     if ( ( CurrentControlScheme as CloverControlScheme ).runInstigated( controllers ) )
                     {

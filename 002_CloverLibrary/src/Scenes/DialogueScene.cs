@@ -141,6 +141,7 @@ namespace CloverLibrary.Scenes
         private void constructPreviousScene()
         {
             // Sized to the back buffer so that ResolveBackBuffer can copy the whole frame into it.
+            if (previousScene != null) previousScene.Dispose();
             previousScene = new ResolveTexture2D(GraphicsDevice, GraphicsDevice.PresentationParameters.BackBufferWidth, GraphicsDevice.PresentationParameters.BackBufferHeight, 1, actorRenderTarget.Format);
         }
 
@@ -335,7 +336,13 @@ namespace CloverLibrary.Scenes
             // = 0.5 for a 56-pixel-high icon.
             float affirmButtonExpansionRatio = (float)uiFont.LineSpacing / (float)affirmButton.Height;
             Vector2 scaledAffirmVector = affirmButtonExpansionRatio * new Vector2((float)affirmButton.Width, (float)affirmButton.Height);
-            Vector2 nextTextVector = uiFont.MeasureString("Next");
+            String console = TranslationManager.CurrentTranslation().Translations["ui.label.next"];
+            // On the last line the prompt reads as done instead of next.
+            if (!script.hasAnotherLine())
+            {
+                console = TranslationManager.CurrentTranslation().Translations["ui.label.done"];
+            }
+            Vector2 nextTextVector = uiFont.MeasureString(console);
             // Whole prompt size: scaled button, a gap of LineSpacing / 2 (14 pixels with integer
             // division), then the text. The height is the taller of the button and the text.
             Vector2 promptSize = new Vector2(scaledAffirmVector.X + (uiFont.LineSpacing / 2) + nextTextVector.X, Math.Max(scaledAffirmVector.Y, nextTextVector.Y));
@@ -350,13 +357,6 @@ namespace CloverLibrary.Scenes
             // vertical shift so the highlight follows the prompt box, not the button.
             Vector2 promptBackgroundPosition = promptPosition + (promptSize / 2) - (promptBackgroundSize / 2);
             promptBackgroundPosition = new Vector2(promptBackgroundPosition.X, promptBackgroundPosition.Y - (nextTextVector.Y - scaledAffirmVector.Y) / 2);
-
-            String console = TranslationManager.CurrentTranslation().Translations["ui.label.next"];
-            // On the last line the prompt reads as done instead of next.
-            if (!script.hasAnotherLine())
-            {
-                console = TranslationManager.CurrentTranslation().Translations["ui.label.done"];
-            }
 
             getSpriteBatch().Draw(promptBackground, promptBackgroundPosition, promptColour);
             getSpriteBatch().Draw(affirmButton, promptPosition, null, Color.White, 0, Vector2.Zero, affirmButtonExpansionRatio, SpriteEffects.None, 0);

@@ -45,10 +45,10 @@ namespace CloverLibrary.Scenes
 
 		public override void Initialize()
 		{
-			base.Initialize();
 			// The camera is fetched again here in case it was not yet registered when the
-			// constructor ran.
+			// constructor ran; base.Initialize runs LoadContent, which places a sketch with it.
 			camera = (Camera)Game.Services.GetService(typeof(Camera));
+			base.Initialize();
 
 			foreach (FadingSketch sketch in this.allSketches)
 			{

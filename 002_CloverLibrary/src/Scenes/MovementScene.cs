@@ -241,6 +241,8 @@ namespace CloverLibrary.Scenes
         /// <param name="args">Passed args.</param>
         public void resetHandler(object sender, EventArgs args)
         {
+            renderTarget.Dispose();
+            preShaderScene.Dispose();
             renderTarget = CloneRenderTarget(Game.GraphicsDevice, 1);
             preShaderScene = new Texture2D(Game.GraphicsDevice, renderTarget.Width, renderTarget.Height, 1, TextureUsage.None, renderTarget.Format);
         }
@@ -322,8 +324,8 @@ namespace CloverLibrary.Scenes
                 else if (Music.Name != mapManager.ActiveMap.SongName)
                 {
                     // The current cue is paused only when the new map has no music. Otherwise it
-                    // is simply replaced, and the old map's cue is left for handleAudioOnHide to
-                    // stop.
+                    // is simply replaced, and PlayMusic in handleAudioOnShow stops the old map's
+                    // cue.
                     if (mapManager.ActiveMap.getMusic() == null)
                     {
                         Music.Pause();
@@ -388,7 +390,8 @@ namespace CloverLibrary.Scenes
             GraphicsDevice.Clear(Color.Black);
             preShaderScene = renderTarget.GetTexture();
             
-            getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            // Immediate, so each sprite is drawn inside the effect's passes below rather than at End.
+            getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
             // fadeLevel is clamped in place here, so every later reader sees a value in 0..1; the
             // shader then gets 1 - fadeLevel, so 0 leaves the image untouched and 1 fades it
             // fully.

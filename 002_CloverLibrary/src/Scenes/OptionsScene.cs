@@ -253,14 +253,14 @@ namespace CloverLibrary.Scenes
                 MenuEventArgs menuArgs = (MenuEventArgs)spack;
                 if (menuArgs.getInput() == MenuEventArgs.Input.West)
                 {
-                    // The volume is not clamped here, so repeated presses can push it below zero
-                    // or above one.
                     Settings.getInstance().State.EffectsVolume -= 0.1f;
                 }
                 else if (menuArgs.getInput() == MenuEventArgs.Input.East)
                 {
                     Settings.getInstance().State.EffectsVolume += 0.1f;
                 }
+                // Repeated presses stop at zero and one.
+                Settings.getInstance().State.EffectsVolume = MathHelper.Clamp(Settings.getInstance().State.EffectsVolume, 0f, 1f);
 
                 FloatMenuItem subject = (FloatMenuItem)menu.getMenuItems()[menu.getSelectedIndex()];
                 // The menu shows the volume on a 0 to 10 scale; for example, 0.7 is shown as 7.
@@ -293,6 +293,9 @@ namespace CloverLibrary.Scenes
                     Settings.getInstance().State.MusicVolume += 0.1f;
 
                 }
+                Settings.getInstance().State.MusicVolume = MathHelper.Clamp(Settings.getInstance().State.MusicVolume, 0f, 1f);
+                // The playing music takes the new level at once.
+                XACTSoundManager.getInstance().SetMusicVolume(Settings.getInstance().State.MusicVolume);
 
                 FloatMenuItem subject = (FloatMenuItem)menu.getMenuItems()[menu.getSelectedIndex()];
                 subject.setValue((float)Math.Round(Settings.getInstance().State.MusicVolume * 10, 0));

@@ -54,6 +54,13 @@ namespace CloverLibrary.Scenes
 
         public void handleExit(object sender, System.EventArgs arguments)
         {
+            // With saving off the menu item calls this straight, so only a select leaves; the
+            // confirmation calls it with no menu input.
+            if (arguments is MenuEventArgs && !wasAffirmed(arguments))
+            {
+                return;
+            }
+
             Microsoft.Xna.Framework.Audio.Cue tinkBad = XACTSoundManager.getInstance().PlayCue("Clonk Bad");
             tinkBad.SetVariable("Volume", Settings.getInstance().State.EffectsVolume);
 

@@ -82,7 +82,7 @@ namespace CloverLibrary.Scenes
 				shouldSignIn = false;
 				shouldSelectStorage = true;
 			}
-			else if(signedInGamer == null && signInRequested)
+			else if(signedInGamer == null && signInRequested && !Guide.IsVisible)
 			{
 				shouldSignIn = false;
 				showNoSignInPrompt();

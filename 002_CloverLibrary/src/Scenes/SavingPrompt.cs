@@ -101,9 +101,9 @@ namespace CloverLibrary.Scenes
                     elapsedTime -= TimeSpan.FromMilliseconds(FRAME_DURATION);
                     advanceAnimation();
                     
-                    // Once the save manager reports that saving has stopped, the save is reported
-                    // and the loop count is reset on each frame step.
-                    if (SaveManagerAbstract.getInstance().isSaving() == false)
+                    // Once saving has stopped and the book has looped MIN_ITERATIONS_PER_SHOW times,
+                    // the save is reported and the loop count is reset.
+                    if (SaveManagerAbstract.getInstance().isSaving() == false && iterations >= MIN_ITERATIONS_PER_SHOW)
                     {
                         SaveManagerAbstract.getInstance().reportSave();
                         iterations = 0;

@@ -163,7 +163,8 @@ namespace CloverLibrary.Scenes
             }
             else
             {
-                // This shows a new StartMenuScene without hiding this one.
+                // A new StartMenuScene takes this one's place.
+                SceneManager.getInstance().requestHide(this);
                 SceneManager.getInstance().requestShow(new StartMenuScene(this.Game));
             }
         }

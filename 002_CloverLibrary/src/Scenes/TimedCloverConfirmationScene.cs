@@ -54,9 +54,9 @@ namespace CloverLibrary.Scenes
         /// <param name="args">Timer arguments</param>
         public void doOnUpdate(object sender, EventArgs args)
         {
-            // TimeoutAfter / 1000 is integer division. For example, 10000 ms at 45% remaining
-            // shows 4, and 2500 ms counts down from 2.
-            int amountLeft = (int)Math.Floor(this.timer.PercentCompleteInverse() * (this.TimeoutAfter / 1000));
+            // The whole seconds not yet passed. For example, 10000 ms at 45% remaining shows 5,
+            // and 2500 ms counts down from 3.
+            int amountLeft = (int)Math.Ceiling(this.timer.PercentCompleteInverse() * (this.TimeoutAfter / 1000f));
             // The prompt is rebuilt from the stored original each tick, so the counter replaces
             // the old one instead of stacking.
             this.prompt = this.promptWithoutTime + " (" + amountLeft + ")";

@@ -211,7 +211,7 @@ namespace CloverLibrary.Terrain
 
                 // Stored after the edge checks so the next frame compares against this frame's
                 // state.
-                this.currentCueIsPlaying = this.currentCue.IsPlaying;
+                this.currentCueIsPlaying = cuePlaying;
             }
         }
 

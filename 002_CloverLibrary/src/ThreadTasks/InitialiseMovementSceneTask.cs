@@ -46,10 +46,9 @@ namespace CloverLibrary.ThreadTasks {
 			TimeSpan secondThreadInit = clock.Elapsed;
 			#endregion
 			
-			// finished is set before the last message is appended, so an observer may see
-			// completion before the message contains the totals.
-			finished = true;
 			MovementScene.errmsg = MovementScene.errmsg + "Loaded in: Total [" + (movementInit + secondThreadInit) + "], Movement [" + movementInit + "], Other [" + secondThreadInit + "]";
+			// finished is set after the last message is appended, so an observer sees the totals.
+			finished = true;
 
 
 

@@ -8,10 +8,11 @@ namespace Microsoft.Xna.Framework.Graphics
 		AlphaBlend = 1
 	}
 
-	/// <summary>SpriteBatch ordering: Deferred draws everything at End.</summary>
+	/// <summary>SpriteBatch ordering: Deferred draws everything at End, Immediate each sprite as it is given.</summary>
 	public enum SpriteSortMode
 	{
-		Deferred = 0
+		Deferred = 0,
+		Immediate = 1
 	}
 
 	/// <summary>Whether SpriteBatch restores the device state at End.</summary>

@@ -11,5 +11,9 @@ namespace Microsoft.Xna.Framework.Graphics
 		internal RenderTarget()
 		{
 		}
+
+		public void Dispose()
+		{
+		}
 	}
 }
