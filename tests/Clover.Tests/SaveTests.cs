@@ -22,10 +22,10 @@ namespace Clover.Tests
 		private const string TO_START_MENU_AGAIN = "wait 1000\nEnter\nwait 20000\n";
 
 		/// <summary>
-		/// New game (OK on the save notice), the Apple picked up, left to the wall, back right to the Harbour paper,
+		/// A new game from the first start, the Apple picked up, left to the wall, back right to the Harbour paper,
 		/// read it and the two lines on finding it, left to the front door and out to the Village, the Cell Guard's greeting closed.
 		/// </summary>
-		private const string NEW_GAME_TO_VILLAGE = "Enter\nwait 1500\nEnter\nwait 7000\n" + GameplayTests.PICK_UP_APPLE + "wait 1000\n"
+		private const string NEW_GAME_TO_VILLAGE = GameplayTests.NEW_GAME + GameplayTests.PICK_UP_APPLE + "wait 1000\n"
 			+ "Left 5000\nwait 300\nRight 700\nwait 500\nS\nwait 1500\nEnter\nwait 1000\nEnter\nwait 1000\nEnter\nwait 1000\nLeft 5000\nwait 300\nS\nwait 4000\nEnter\nwait 1500\n";
 
 		private static CloverPlayer player()
@@ -56,7 +56,7 @@ namespace Clover.Tests
 			Vector2 savedAt = Vector2.Zero;
 			double playTime = 0;
 			string savedWorld = null;
-			GameRun.run(GameRun.TO_START_MENU + NEW_GAME_TO_VILLAGE + "wait 6000\n", storage, (game, frame) =>
+			GameRun.run(NEW_GAME_TO_VILLAGE + "wait 6000\n", storage, (game, frame) =>
 			{
 				Map map = MapManager.getInstance().ActiveMap;
 				// Saved as the autosave does, once the player stands in the Village.

@@ -395,7 +395,10 @@ namespace CloverLibrary.Scenes
             renderedItems.ForEach(item => item.Dispose());
             renderTargets.Clear();
             renderedItems.Clear();
-            if (previousScene != null) previousScene.Dispose();
+            if (previousScene != null)
+            {
+                previousScene.Dispose();
+            }
 
             for (int i = 0; i < menu.getMenuItems().Count; i++)
             {

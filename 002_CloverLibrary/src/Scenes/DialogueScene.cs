@@ -141,7 +141,10 @@ namespace CloverLibrary.Scenes
         private void constructPreviousScene()
         {
             // Sized to the back buffer so that ResolveBackBuffer can copy the whole frame into it.
-            if (previousScene != null) previousScene.Dispose();
+            if (previousScene != null)
+            {
+                previousScene.Dispose();
+            }
             previousScene = new ResolveTexture2D(GraphicsDevice, GraphicsDevice.PresentationParameters.BackBufferWidth, GraphicsDevice.PresentationParameters.BackBufferHeight, 1, actorRenderTarget.Format);
         }
 
