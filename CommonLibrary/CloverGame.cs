@@ -151,7 +151,7 @@ namespace CommonLibrary {
 			}
 		}
 		
-		public void handleFullscreen (Object sender, EventArgs spack) {
+		public void handleFullscreen (Object sender, EventArgs args) {
 			// The back buffer takes the desktop resolution before the toggle, so fullscreen runs
 			// at native size.
 			DisplayMode dm = GraphicsAdapter.DefaultAdapter.CurrentDisplayMode;
@@ -199,7 +199,7 @@ namespace CommonLibrary {
 		/// Threads are stopped and scenes hidden before press-start is reset and shown, so nothing
 		/// from the old session keeps running under it.
 		/// </summary>
-		public void handleSignOut (Object mner, SignedOutEventArgs args) {
+		public void handleSignOut (Object sender, SignedOutEventArgs args) {
 			this.sceneManager.killAllThreadTasks();
 			this.sceneManager.hideAllScenesImmediate();
 			// The primary index is cleared so the next press on press-start picks which controller
