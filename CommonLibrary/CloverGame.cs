@@ -264,10 +264,10 @@ namespace CommonLibrary {
 						this.handleFullscreen(this, null);
 					}
 					
-					this.sceneManager.requestShow( new GarviZaSplashScene (this, new InitialiseMovementSceneTask()) as GameScene );
+					this.sceneManager.requestShow( new GarviZaSplashScene (this, new InitialiseMovementSceneTask()) );
 				} else {
 					this.handleFullscreen(this, null);
-					this.sceneManager.requestShow( new LanguageSelectScene (this) as GameScene );
+					this.sceneManager.requestShow( new LanguageSelectScene (this) );
 				}
 			}
 		}
