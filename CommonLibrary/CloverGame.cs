@@ -173,8 +173,7 @@ namespace CommonLibrary {
 			}
 			
 			// 720 / 1280 == 0.5625
-			int width = this.graphics.GraphicsDevice.DisplayMode.Width;
-			this.graphics.PreferredBackBufferWidth  = width;
+			this.graphics.PreferredBackBufferWidth  = this.graphics.GraphicsDevice.DisplayMode.Width;
 			this.graphics.PreferredBackBufferHeight = (int)(this.graphics.PreferredBackBufferWidth * 0.5625f);
 			
 			this.graphics.ApplyChanges();
