@@ -47,9 +47,9 @@ namespace CommonLibrary.actorstates
 				Animation animation = Actor.getCurrentAnimation();
 				if (animation != null && animation.FrameDurations != null)
 				{
-					foreach (long frame in animation.FrameDurations)
+					foreach (long frameDuration in animation.FrameDurations)
 					{
-						duration += frame;
+						duration += frameDuration;
 					}
 				}
 				if (duration == 0)
