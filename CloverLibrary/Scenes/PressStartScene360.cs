@@ -72,13 +72,11 @@ namespace CloverLibrary.Scenes
 			if(!controllers.isPrimaryIndexSet())
 				return;
 			var signedInGamer = Gamer.SignedInGamers[controllers.PrimaryIndex];
-			String gamertag = null;
 			if(signedInGamer != null && !gamerSignedIn)
 			{
-				gamertag = signedInGamer.Gamertag;
 				gamerSignedIn = true;
 				// The save file is named after the gamertag, so each profile keeps its own save.
-				Save.SaveManagerAbstract.getInstance().Filename = gamertag;
+				Save.SaveManagerAbstract.getInstance().Filename = signedInGamer.Gamertag;
 				shouldSignIn = false;
 				shouldSelectStorage = true;
 			}

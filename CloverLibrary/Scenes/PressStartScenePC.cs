@@ -29,9 +29,8 @@ namespace CloverLibrary.Scenes
         {
             if (controllers.isPrimaryIndexSet())
             {
-                String filename = "Clover";
                 this.gamerSignedIn = true;
-                SaveManagerAbstract.getInstance().Filename = filename;
+                SaveManagerAbstract.getInstance().Filename = "Clover";
                 this.shouldSignIn = false;
                 this.shouldSelectStorage = true;
             }
