@@ -233,7 +233,7 @@ namespace CloverLibrary.Scenes
             
             if (control.negate(controllers))
             {
-                SceneManager.getInstance().requestHide((GameScene)this);
+                SceneManager.getInstance().requestHide(this);
 
                 Microsoft.Xna.Framework.Audio.Cue tinkBad = XACTSoundManager.getInstance().PlayCue("Clonk Bad");
                 tinkBad.SetVariable("Volume", Settings.getInstance().State.EffectsVolume);

@@ -106,7 +106,7 @@ namespace CloverLibrary.Scenes
             actorFont.LineSpacing = 62;
             // The text is later drawn with CurrentTranslation().Font, which is this same object,
             // so its LineSpacing of 51 drives both wrapping height and line advance.
-            defaultFont = (SpriteFont)TranslationManager.CurrentTranslation().Font;
+            defaultFont = TranslationManager.CurrentTranslation().Font;
             defaultFont.LineSpacing = 51;
             uiFont = getContentManager().Load<SpriteFont>("Booter - Zero Zero (Small)");
             uiFont.LineSpacing = 28;
@@ -208,12 +208,12 @@ namespace CloverLibrary.Scenes
         {
             // The page shows only its bottom viewablePageHeight pixels, e.g. NPC offset 172 +
             // margin 100 + text 102 = 374 pixels.
-            viewablePageHeight = (int)(offsetFromRelativeTop + DIALOGUE_TEXT_MARGIN_BOTTOM + maxTextHeight);
+            viewablePageHeight = offsetFromRelativeTop + DIALOGUE_TEXT_MARGIN_BOTTOM + maxTextHeight;
             // Centre the background horizontally in the camera's viewable area.
-            backgroundLeft = (int)(camera.getViewableArea().X + (camera.getViewableArea().Width - background.Width) / 2);
+            backgroundLeft = camera.getViewableArea().X + (camera.getViewableArea().Width - background.Width) / 2;
             // Lift the background so that only the bottom viewablePageHeight pixels hang below the
             // top of the viewable area.
-            backgroundTop = (int)(camera.getViewableArea().Y - background.Height + viewablePageHeight);
+            backgroundTop = camera.getViewableArea().Y - background.Height + viewablePageHeight;
             
             backgroundLeft += OffsetLeft;
             backgroundTop += OffsetTop;
@@ -225,7 +225,7 @@ namespace CloverLibrary.Scenes
 
         private void updateTextRectangle()
         {
-            textRectangle.X = (int)camera.getViewableArea().Left + DIALOGUE_TEXT_LEFT;
+            textRectangle.X = camera.getViewableArea().Left + DIALOGUE_TEXT_LEFT;
             textRectangle.Y = relativeTop + offsetFromRelativeTop;
             textRectangle.Width = DIALOGUE_TEXT_WIDTH_MAX;
         }
@@ -338,7 +338,7 @@ namespace CloverLibrary.Scenes
             // The button texture is scaled so its height equals the UI line spacing, e.g. 28 / 56
             // = 0.5 for a 56-pixel-high icon.
             float affirmButtonExpansionRatio = (float)uiFont.LineSpacing / (float)affirmButton.Height;
-            Vector2 scaledAffirmVector = affirmButtonExpansionRatio * new Vector2((float)affirmButton.Width, (float)affirmButton.Height);
+            Vector2 scaledAffirmVector = affirmButtonExpansionRatio * new Vector2(affirmButton.Width, affirmButton.Height);
             String console = TranslationManager.CurrentTranslation().Translations["ui.label.next"];
             // On the last line the prompt reads as done instead of next.
             if (!script.hasAnotherLine())
@@ -370,7 +370,7 @@ namespace CloverLibrary.Scenes
         {
             Texture2D negateButton = ControlScheme.getPreferredScheme().getNegate();
             float negateButtonExpansionRatio = (float)uiFont.LineSpacing / (float)negateButton.Height;
-            Vector2 scaledNegateVector = negateButtonExpansionRatio * new Vector2((float)negateButton.Width, (float)negateButton.Height);
+            Vector2 scaledNegateVector = negateButtonExpansionRatio * new Vector2(negateButton.Width, negateButton.Height);
             Vector2 skipTextVector = uiFont.MeasureString(TranslationManager.CurrentTranslation().Translations["ui.label.skip"]);
             Vector2 promptSize = new Vector2(scaledNegateVector.X + (uiFont.LineSpacing / 2) + skipTextVector.X, Math.Max(scaledNegateVector.Y, skipTextVector.Y));
             // The skip prompt shares the next prompt's left offset and sits 50 pixels above it.

@@ -85,7 +85,7 @@ namespace CloverLibrary.Scenes
 			texture = this.Game.Content.Load<Texture2D>(@"graphics/sketches/" + textureName);
 
 			// Drawing pivots around the centre. Integer halves are used, so odd sizes round down.
-			centre = new Vector2((float) (texture.Width / 2), (float) (texture.Height / 2));
+			centre = new Vector2(texture.Width / 2, texture.Height / 2);
 		}
 
 		public override void Update(GameTime gameTime)

@@ -493,14 +493,14 @@ namespace CloverLibrary.Scenes
         {
             // Fading alpha falls linearly over the change interval. At 5000 of 20000 ms it is 255
             // * 0.75, which gives 191, and it reaches 0 just as the next change occurs.
-            backgroundFadeColour.A = (byte)(255.0d * (1.0d - (elapsedTime/(double)CHANGE_BACKGROUND_EVERY)));
+            backgroundFadeColour.A = (byte)(255.0d * (1.0d - (elapsedTime/CHANGE_BACKGROUND_EVERY)));
         }
 
         private void updateBackgroundScale()
         {
             // Zoom grows linearly up to BACKGROUND_ZOOM_FACTOR over the interval. At 10000 ms the
             // amount is 0.25, so the solid scale is 1.25 and the fading scale is 1.75.
-            float amountToZoom = (float)((elapsedTime/(double)CHANGE_BACKGROUND_EVERY) * (double)BACKGROUND_ZOOM_FACTOR);
+            float amountToZoom = (float)((elapsedTime/CHANGE_BACKGROUND_EVERY) * BACKGROUND_ZOOM_FACTOR);
             solidBackgroundScale = 1.0f + amountToZoom;
             // The fading layer starts at 1.5, which is where the old solid layer ended, so the
             // image keeps its zoom when it changes roles.

@@ -198,7 +198,7 @@ namespace CloverLibrary.Scenes
             {
                 Cue theCue = XACTSoundManager.getInstance().PlayCue("Clonk Bad");
                 theCue.SetVariable("Volume", CommonLibrary.common.Settings.getInstance().State.EffectsVolume);
-                SceneManager.getInstance().requestHide((GameScene)this);
+                SceneManager.getInstance().requestHide(this);
             }
         }
 

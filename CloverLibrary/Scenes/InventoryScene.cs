@@ -141,7 +141,7 @@ namespace CloverLibrary.Scenes
         {
             // 10% of the area is reserved and the rest split three ways: an 800 px area gives (800
             // - 80) / 3 = 240 per row.
-            return (float)((menuArea.Height - (menuArea.Height * 0.1f)) / 3);
+            return (menuArea.Height - (menuArea.Height * 0.1f)) / 3;
         }
 
         protected override Color getMenuItemColour(int index)
@@ -164,7 +164,7 @@ namespace CloverLibrary.Scenes
                 var myItem = renderedItems[i];
                 var dims = new Vector2(myItem.Width, myItem.Height);
 
-                locationY = (float)(this.camera.getViewableArea().Height * .05f) + menuArea.Y
+                locationY = (this.camera.getViewableArea().Height * .05f) + menuArea.Y
                     + sectionHeight * i + (sectionHeight / 2 - dims.Y / 2);
 
                 var topLeft = this.camera.getTopLeftIfICentreThis(dims);

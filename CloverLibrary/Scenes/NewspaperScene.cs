@@ -83,13 +83,13 @@ namespace CloverLibrary.Scenes
             
             // Drop shadow: a half-transparent black copy 10 pixels down and to the right, drawn
             // first so the page covers it.
-            this.getSpriteBatch().Draw(background, new Vector2(position.X + 10, position.Y + 10), new Color((byte)0, (byte)0, (byte)0, (byte)128));
+            this.getSpriteBatch().Draw(background, new Vector2(position.X + 10, position.Y + 10), new Color(0, 0, 0, 128));
             this.getSpriteBatch().Draw(background, position, Color.White);
             this.textRectangle = new Rectangle((int)position.X + 45, (int)position.Y + 110, 505, 560);
 
             // Date and body are rotated slightly by these radian values (about 0.6° and 0.66°) so
             // they follow the tilted page.
-            this.getSpriteBatch().DrawString(headerFont, this.date, new Vector2(position.X + 45, position.Y + 67), new Color((byte)0, (byte)0, (byte)0, (byte)230), 0.010453292f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
+            this.getSpriteBatch().DrawString(headerFont, this.date, new Vector2(position.X + 45, position.Y + 67), new Color(0, 0, 0, 230), 0.010453292f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
             DialogueScene.DrawWrappedLines(storyLines, TranslationManager.CurrentTranslation().NewspaperFont, this.textRectangle, DialogueScene.TextAlignment.TopLeft, wrappedBounds, this.getSpriteBatch(), Vector2.Zero, textColour, 0.011453292f);
         }
 

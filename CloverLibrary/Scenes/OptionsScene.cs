@@ -423,7 +423,7 @@ namespace CloverLibrary.Scenes
             if (this.previousLanguage != this.languageOptionsMenuItem.getCurrentlySelected())
             {
                 this.languageOptionsMenuItem.select(this.previousLanguage);
-                ((MenuItem)this.languageOptionsMenuItem).OnInteract.Invoke(this, null);
+                this.languageOptionsMenuItem.OnInteract.Invoke(this, null);
             }
 
             if (CloverLibrary.Save.SaveManagerAbstract.getInstance().SaveEnabled)

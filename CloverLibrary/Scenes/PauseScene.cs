@@ -36,7 +36,7 @@ namespace CloverLibrary.Scenes
                 Microsoft.Xna.Framework.Audio.Cue tinkBad = XACTSoundManager.getInstance().PlayCue("Clonk Bad");
                 tinkBad.SetVariable("Volume", Settings.getInstance().State.EffectsVolume);
 
-                SceneManager.getInstance().requestHide((GameScene)this);
+                SceneManager.getInstance().requestHide(this);
             }
         }
 

@@ -117,7 +117,7 @@ namespace CloverLibrary.Scenes
 
                 // Text alpha follows the current transition's fade colour, so the text fades with
                 // the scene.
-                DialogueScene.WrapAndDrawString(this.getSpriteBatch(), this.font, this.activeQuote, area, new Color((byte)197, (byte)131, (byte)62, (byte)this.FadeColour.A), DialogueScene.TextAlignment.Middle, true, Vector2.Zero);
+                DialogueScene.WrapAndDrawString(this.getSpriteBatch(), this.font, this.activeQuote, area, new Color(197, 131, 62, this.FadeColour.A), DialogueScene.TextAlignment.Middle, true, Vector2.Zero);
             }
         }
 

@@ -48,7 +48,7 @@ namespace CloverLibrary.Scenes
         {
             contentLoaded     = false;
             currentFrameIndex = 0;
-            drawColour        = new Color(255, 255, 255, (byte)128);
+            drawColour        = new Color(255, 255, 255, 128);
             this.Offset       = new Vector2(135, 25);
             pulser            = new SinePulser(game, PULSE_DURATION);
             shouldDraw        = false;

@@ -77,7 +77,7 @@ namespace CloverLibrary.Scenes {
             // Buttons are drawn 44 pixels tall; with 60-pixel line spacing they are offset 8
             // pixels down to centre them, and never offset upwards.
             float difference = TranslationManager.CurrentTranslation().Font.LineSpacing - 44;
-            float offset = (float) MathHelper.Clamp((difference / 2), 0, TranslationManager.CurrentTranslation().Font.LineSpacing);
+            float offset = MathHelper.Clamp((difference / 2), 0, TranslationManager.CurrentTranslation().Font.LineSpacing);
             float scale = 44f / texture.Height;
             getSpriteBatch().Draw(texture, new Vector2(position.X, position.Y + offset), null, Color.White, MathHelper.ToRadians(1.5f),
                                   Vector2.Zero, scale, SpriteEffects.None, 1.0f);
