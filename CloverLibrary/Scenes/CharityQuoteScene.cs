@@ -120,7 +120,7 @@ namespace CloverLibrary.Scenes
 
         protected override void doBeforeShow()
         {
-            XACTSoundManager.getInstance().SetMusicVolume(Settings.getInstance().State.MusicVolume * 1.0f); 
+            XACTSoundManager.getInstance().SetMusicVolume(Settings.getInstance().State.MusicVolume); 
 
             Transition = new FadeOutTransition(false);
             Transition.Duration = 2000;

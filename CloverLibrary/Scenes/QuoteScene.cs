@@ -154,7 +154,7 @@ namespace CloverLibrary.Scenes
 
         protected override void doBeforeShow()
         {
-            XACTSoundManager.getInstance().SetMusicVolume(Settings.getInstance().State.MusicVolume * 1.0f);
+            XACTSoundManager.getInstance().SetMusicVolume(Settings.getInstance().State.MusicVolume);
 
             FadeOutTransition fadeTransition;
 
