@@ -63,7 +63,7 @@ namespace CloverLibrary.Scenes
 
             // Hiding is requested once in the window from 17000 to 18000 ms. The isTransitioning
             // check stops a repeat request while the fade-out is running.
-            if (!isTransitioning() && (elapsedTime > PAGE_DURATION) && (elapsedTime < PAGE_DURATION + 1000))
+            if (!isTransitioning() && (elapsedTime > PAGE_DURATION) && (elapsedTime < PAGE_DURATION + FADE_DURATION))
             {
                 SceneManager.getInstance().requestHide(this);
                 hideRequested = true;

@@ -80,7 +80,7 @@ namespace CloverLibrary.Scenes
 
 			// At most one sketch is added per 3333.33 ms (about a third of ten seconds), and only
 			// while fewer than three are active.
-			if ((this.activeSketches.Count < MIN_ACTIVE_SKETCHES) && elapsedTime >= 3333.3333333333335)
+			if ((this.activeSketches.Count < MIN_ACTIVE_SKETCHES) && elapsedTime >= FadingSketch.DURATION / MAX_ACTIVE_SKETCHES)
 			{
 					this.addSketch();
 					elapsedTime = 0;

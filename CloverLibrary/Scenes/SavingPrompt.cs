@@ -42,7 +42,7 @@ namespace CloverLibrary.Scenes
         private bool          shouldDraw;
         private SpriteBatch   spriteBatch;
         private Texture2D     spriteSheet;
-        private Rectangle     currentFrame = new Rectangle(1, 1, 120, 134);
+        private Rectangle     currentFrame = new Rectangle(1, 1, FRAME_WIDTH, FRAME_HEIGHT);
 
         public SavingPrompt(Game game) : base(game)
         {
@@ -156,8 +156,8 @@ namespace CloverLibrary.Scenes
 
             // Cell origin is 1 + 121×column, 1 + 135×row; for example, frame 23 is row 2, column
             // 3, which gives (364, 271).
-            currentFrame.X = 1 + (120 + 1) * column;
-            currentFrame.Y = 1 + (134 + 1) * row;
+            currentFrame.X = 1 + (FRAME_WIDTH + 1) * column;
+            currentFrame.Y = 1 + (FRAME_HEIGHT + 1) * row;
         }
     }
 }
