@@ -315,9 +315,9 @@ namespace CloverLibrary.Scenes
                 allItemBackgrounds[0].Width, 
                 camera.getViewableArea().Height);
 
-            Vector2 temp = camera.getTopLeftIfICentreThis(result);
-            result.X = (int)temp.X;
-            result.Y = (int)temp.Y;
+            Vector2 topLeft = camera.getTopLeftIfICentreThis(result);
+            result.X = (int)topLeft.X;
+            result.Y = (int)topLeft.Y;
 
             return result;
         }

@@ -339,13 +339,13 @@ namespace CloverLibrary.Scenes
             // = 0.5 for a 56-pixel-high icon.
             float affirmButtonExpansionRatio = (float)uiFont.LineSpacing / (float)affirmButton.Height;
             Vector2 scaledAffirmVector = affirmButtonExpansionRatio * new Vector2(affirmButton.Width, affirmButton.Height);
-            String console = TranslationManager.CurrentTranslation().Translations["ui.label.next"];
+            String promptText = TranslationManager.CurrentTranslation().Translations["ui.label.next"];
             // On the last line the prompt reads as done instead of next.
             if (!script.hasAnotherLine())
             {
-                console = TranslationManager.CurrentTranslation().Translations["ui.label.done"];
+                promptText = TranslationManager.CurrentTranslation().Translations["ui.label.done"];
             }
-            Vector2 nextTextVector = uiFont.MeasureString(console);
+            Vector2 nextTextVector = uiFont.MeasureString(promptText);
             // Whole prompt size: scaled button, a gap of LineSpacing / 2 (14 pixels with integer
             // division), then the text. The height is the taller of the button and the text.
             Vector2 promptSize = new Vector2(scaledAffirmVector.X + (uiFont.LineSpacing / 2) + nextTextVector.X, Math.Max(scaledAffirmVector.Y, nextTextVector.Y));
@@ -363,7 +363,7 @@ namespace CloverLibrary.Scenes
 
             getSpriteBatch().Draw(promptBackground, promptBackgroundPosition, promptColour);
             getSpriteBatch().Draw(affirmButton, promptPosition, null, Color.White, 0, Vector2.Zero, affirmButtonExpansionRatio, SpriteEffects.None, 0);
-            getSpriteBatch().DrawString(uiFont, console, textPosition, textColour, 0, Vector2.Zero, 1, SpriteEffects.None, 0);
+            getSpriteBatch().DrawString(uiFont, promptText, textPosition, textColour, 0, Vector2.Zero, 1, SpriteEffects.None, 0);
         }
 
         private void drawSkipPrompt()

@@ -145,14 +145,14 @@ namespace CloverLibrary.Scenes
                 base.Draw(gameTime);
 
                 // Grab position, always centre.
-                Vector2 moneyPosition = new Vector2(background.Width, background.Height);
+                Vector2 backgroundSize = new Vector2(background.Width, background.Height);
                 Vector2 titleSize = TranslationManager.CurrentTranslation().Font.MeasureString(Handle);
                 // The text is centred horizontally on the camera, and its vertical position comes
                 // from the slide offset.
                 Vector2 textPosition = camera.getTopLeftIfICentreThis(titleSize);
                 Vector2 position = new Vector2(textPosition.X, camera.getFocusPoint().Y - 360 + PROMPT_TOP_OFFSET + yOffset);
                 // The plank is centred on the text by shifting it by half the size difference.
-                Vector2 backgroundPosition = position + (titleSize / 2) - (moneyPosition / 2);
+                Vector2 backgroundPosition = position + (titleSize / 2) - (backgroundSize / 2);
 
                 // Background shadow
                 Vector2 shadowPosition = new Vector2(backgroundPosition.X + 16, backgroundPosition.Y + 16);

@@ -740,11 +740,11 @@ namespace CloverLibrary.Scenes
             int right = camera.getViewableArea().Right - 64;
             int width = right - left;
             int top = camera.getViewableArea().Bottom - UI_HEIGHT;
-            float textHeight = top + 53;
+            float textTop = top + 53;
             // Buttons are scaled so the navigate icon matches the font's line height. A 56 px icon
             // with 28 px spacing gives 0.5.
             float buttonScale = (float)fontSmall.LineSpacing/(float)buttonNavigate.Height;
-            Rectangle uiArea = new Rectangle(left, (int) textHeight, width, UI_HEIGHT);
+            Rectangle uiArea = new Rectangle(left, (int) textTop, width, UI_HEIGHT);
             getSpriteBatch().Draw(backgroundUI, new Vector2(camera.getViewableArea().Left + 340, top), uiColour);
             drawButton(buttonAffirm, TranslationManager.CurrentTranslation().Translations["ui.label.fullscreen"], buttonScale, uiArea, ButtonAlignment.Left);
             drawButton(buttonNavigate, TranslationManager.CurrentTranslation().Translations["ui.label.navigate"], buttonScale, uiArea, ButtonAlignment.Centre);

@@ -96,8 +96,8 @@ namespace CloverLibrary.Scenes
 				// The heading's measured size is added to the position and also used as the
 				// origin, so the rotation pivots on the text's far corner while its top-left stays
 				// at the given spot.
-				Vector2 textWidths = headingFont.MeasureString(TranslationManager.CurrentTranslation().Translations["ui.label.howtoplay"]);
-				var textPosition = new Vector2(promptPosition.X+118,
+				Vector2 headingSize = headingFont.MeasureString(TranslationManager.CurrentTranslation().Translations["ui.label.howtoplay"]);
+				var buttonPosition = new Vector2(promptPosition.X+118,
 					promptPosition.Y+168);
 				// The label column starts after two widest-button widths plus one line height. For
 				// example, a 100 px widest button and 40 px line spacing put the labels 118 + 240
@@ -109,10 +109,10 @@ namespace CloverLibrary.Scenes
 				getSpriteBatch().DrawString(
 					headingFont,
 					TranslationManager.CurrentTranslation().Translations["ui.label.howtoplay"],
-					new Vector2(promptPosition.X+118, promptPosition.Y+(headingFont.LineSpacing/2)) + textWidths, 
+					new Vector2(promptPosition.X+118, promptPosition.Y+(headingFont.LineSpacing/2)) + headingSize, 
 					translucent,
 					MathHelper.ToRadians(-6.89f), 
-					textWidths, 1f, SpriteEffects.None, 0);
+					headingSize, 1f, SpriteEffects.None, 0);
 
 				// The five labels are stacked one line height apart, in the same order as the
 				// buttons drawn below, so each label lines up with its button.
@@ -143,28 +143,28 @@ namespace CloverLibrary.Scenes
 					1, SpriteEffects.None, 1);
 				
 				// Keyboard players get an extra column of key images at the sheet's left edge.
-				// textPosition is reset right after, so this column does not shift the shared one.
+				// buttonPosition is reset right after, so this column does not shift the shared one.
 				if (preferredScheme is CloverKeyboardControlScheme)
 				{
 					CloverKeyboardControlScheme scheme = (CloverKeyboardControlScheme)preferredScheme;
-					textPosition = drawButton(scheme.getAAndDKey(), textPosition);
-					textPosition = drawButton(scheme.getWKey(), textPosition);
-					textPosition = drawButton(scheme.getSKey(), textPosition);
-					textPosition = drawButton(scheme.getInventoryImage(), textPosition);
-					textPosition = drawButton(scheme.getPauseBreakKey(), textPosition, false);
+					buttonPosition = drawButton(scheme.getAAndDKey(), buttonPosition);
+					buttonPosition = drawButton(scheme.getWKey(), buttonPosition);
+					buttonPosition = drawButton(scheme.getSKey(), buttonPosition);
+					buttonPosition = drawButton(scheme.getInventoryImage(), buttonPosition);
+					buttonPosition = drawButton(scheme.getPauseBreakKey(), buttonPosition, false);
 				}
 
 				// The shared button column sits one widest-button width in, between the keyboard
 				// column and the labels.
-				textPosition = new Vector2(promptPosition.X+118+widestButton,
+				buttonPosition = new Vector2(promptPosition.X+118+widestButton,
 					promptPosition.Y+168);
 
-				textPosition = drawButton(preferredScheme.getMoveImage(), textPosition);
-				textPosition = drawButton(preferredScheme.getJumpImage(), textPosition);
-				textPosition = drawButton(preferredScheme.getUseImage(), textPosition);
-				textPosition = drawButton(preferredScheme.getInventoryImage(), textPosition);
+				buttonPosition = drawButton(preferredScheme.getMoveImage(), buttonPosition);
+				buttonPosition = drawButton(preferredScheme.getJumpImage(), buttonPosition);
+				buttonPosition = drawButton(preferredScheme.getUseImage(), buttonPosition);
+				buttonPosition = drawButton(preferredScheme.getInventoryImage(), buttonPosition);
 				// The pause button is drawn at its native size, not scaled to 44 px.
-				textPosition = drawButton(preferredScheme.getPauseImage(), textPosition, false);
+				buttonPosition = drawButton(preferredScheme.getPauseImage(), buttonPosition, false);
 
 				getSpriteBatch().DrawString(
 					headingFont,

@@ -64,9 +64,8 @@ namespace CloverLibrary.Scenes
 				
 				base.Draw(gameTime);
 				
-				// Despite its name, this is the bottom-right corner of the view, assuming the
-				// focus point is its centre.
-				Vector2 topLeft = camera.getFocusPoint() +
+				// The bottom-right corner of the view, assuming the focus point is its centre.
+				Vector2 bottomRight = camera.getFocusPoint() +
 					new Vector2(camera.getViewableArea().Width / 2, camera.getViewableArea().Height / 2);
 				Vector2 promptBackgroundSize = new Vector2(
 					promptBackground.Width, promptBackground.Height);
@@ -91,11 +90,11 @@ namespace CloverLibrary.Scenes
 					float rightMargin = textDimension.Y * 2f;
 
 					Vector2 invisPosition = new Vector2(
-						topLeft.X - textDimension.X - rightMargin,
-						topLeft.Y - promptBackgroundSize.Y * (1 + (prompts.Count - i)));
+						bottomRight.X - textDimension.X - rightMargin,
+						bottomRight.Y - promptBackgroundSize.Y * (1 + (prompts.Count - i)));
 					Vector2 buttonPosition = new Vector2(
-						topLeft.X - invisDimension.X - rightMargin,
-						topLeft.Y - promptBackgroundSize.Y * (1 + (prompts.Count - i)) + (textDimension.Y - buttonDimension.Y) / 2f);
+						bottomRight.X - invisDimension.X - rightMargin,
+						bottomRight.Y - promptBackgroundSize.Y * (1 + (prompts.Count - i)) + (textDimension.Y - buttonDimension.Y) / 2f);
 					
 					// Centres the highlight on the row, then undoes the button's vertical centring
 					// so it lines up with the text.

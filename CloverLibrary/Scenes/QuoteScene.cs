@@ -108,12 +108,12 @@ namespace CloverLibrary.Scenes
 
             if (this.isSleeping() == false)
             {
-                Vector2   center;
+                Vector2   topLeft;
                 Rectangle area;
 
                 // Text is wrapped inside a 1024×576 area centred in the camera view.
-                center = camera.getTopLeftIfICentreThis(new Vector2(1024, 576));
-                area   = new Rectangle((int)center.X, (int)center.Y, 1024, 576);
+                topLeft = camera.getTopLeftIfICentreThis(new Vector2(1024, 576));
+                area   = new Rectangle((int)topLeft.X, (int)topLeft.Y, 1024, 576);
 
                 // Text alpha follows the current transition's fade colour, so the text fades with
                 // the scene.
