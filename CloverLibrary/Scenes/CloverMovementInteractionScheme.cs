@@ -148,18 +148,18 @@ namespace CloverLibrary.Scenes
             if ( ( ( Player.State is WalkingLeft ) || ( Player.State is WalkingRight ) || ( Player.State is Standing ) )
                 && ( CurrentControlScheme as CloverControlScheme ).jumpInstigated( controllers ) )
             {
-                Jumping general = new Jumping( Player );
+                Jumping jumping = new Jumping( Player );
                 // A walking or standing jump may reach at least walk speed horizontally, or more
                 // if already moving faster.
-                general.MaxXSpeed = Math.Max( Player.WalkSpeed, (float)Math.Sqrt( Player.Velocity.X * Player.Velocity.X ) );
-                Player.State = general;
+                jumping.MaxXSpeed = Math.Max( Player.WalkSpeed, (float)Math.Sqrt( Player.Velocity.X * Player.Velocity.X ) );
+                Player.State = jumping;
             }
             else if ( ( Player.State is Running ) && ( CurrentControlScheme as CloverControlScheme ).jumpInstigated( controllers ) )
             {
-                Jumping general = new Jumping( Player );
+                Jumping jumping = new Jumping( Player );
                 // A running jump keeps exactly its take-off horizontal speed as the cap.
-                general.MaxXSpeed = (float)Math.Sqrt( Player.Velocity.X * Player.Velocity.X );
-                Player.State = general;
+                jumping.MaxXSpeed = (float)Math.Sqrt( Player.Velocity.X * Player.Velocity.X );
+                Player.State = jumping;
             }
             else if ( Player.State is MovesWithInertia )
             {

@@ -45,7 +45,7 @@ namespace CloverLibrary.Scenes
         /// Plays the confirm cue, saves settings only when saving is enabled, then asks the scene
         /// manager to hide this scene.
         /// </summary>
-        public void handleAccept( Object sender, EventArgs spack )
+        public void handleAccept( Object sender, EventArgs args )
         {
             Cue c = XACTSoundManager.getInstance().PlayCue( "Clonk" );
             c.SetVariable( "Volume", Settings.getInstance().State.EffectsVolume );

@@ -163,14 +163,14 @@ namespace CloverLibrary.Scenes
 			orderedPapers.Clear();
 			for(var index = 0; index < NewspaperUnlockProgress.getInstance().State.Progress.Count; index++)
 			{
-				var tempNewspaperKey = NewspaperUnlockProgress.getInstance().State.Progress[index];
+				var newspaperKey = NewspaperUnlockProgress.getInstance().State.Progress[index];
 				// Every unlocked key must exist in the newspaper dictionary and in the
 				// translations, otherwise the lookup throws.
-				orderedPapers.Add(newspapers[tempNewspaperKey]);
-				orderedPapers[index].Date = TranslationManager.CurrentTranslation().Translations["newspaper.date." + tempNewspaperKey];
+				orderedPapers.Add(newspapers[newspaperKey]);
+				orderedPapers[index].Date = TranslationManager.CurrentTranslation().Translations["newspaper.date." + newspaperKey];
 				// Translation strings hold a literal backslash-n, which is turned into a real line
 				// break here.
-				orderedPapers[index].Story = TranslationManager.CurrentTranslation().Translations["newspaper.story." + tempNewspaperKey].Replace("\\n", "\n");
+				orderedPapers[index].Story = TranslationManager.CurrentTranslation().Translations["newspaper.story." + newspaperKey].Replace("\\n", "\n");
 			}
 			orderedPapers.Sort();
 			// currentIndex is kept between visits; if progress is empty this indexing throws.

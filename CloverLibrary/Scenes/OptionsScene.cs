@@ -98,12 +98,12 @@ namespace CloverLibrary.Scenes
         /// a step from its current options.
         /// </summary>
         /// <param name="sender">Not important.</param>
-        /// <param name="spack">Not important.</param>
-        public void handleAccept(Object sender, EventArgs spack)
+        /// <param name="args">Not important.</param>
+        public void handleAccept(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.Enter)
                 {
                     // Before going back to the last scene, try to save our settings.
@@ -137,12 +137,12 @@ namespace CloverLibrary.Scenes
         /// Handles the rumble menu item interaction.
         /// </summary>
         /// <param name="sender">Not important.</param>
-        /// <param name="spack">Not important.</param>
-        public void handleRumble(Object sender, EventArgs spack)
+        /// <param name="args">Not important.</param>
+        public void handleRumble(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.West ||
                     menuArgs.getInput() == MenuEventArgs.Input.East ||
                     menuArgs.getInput() == MenuEventArgs.Input.Enter)
@@ -163,12 +163,12 @@ namespace CloverLibrary.Scenes
         /// Handles the use prompts interactions.
         /// </summary>
         /// <param name="sender">Not important.</param>
-        /// <param name="spack">Not important.</param>
-        public void handleUsePrompts(Object sender, EventArgs spack)
+        /// <param name="args">Not important.</param>
+        public void handleUsePrompts(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.West ||
                     menuArgs.getInput() == MenuEventArgs.Input.East ||
                     menuArgs.getInput() == MenuEventArgs.Input.Enter)
@@ -211,8 +211,8 @@ namespace CloverLibrary.Scenes
         /// Handler for the fullscreen option. The display mode is fixed, so this does nothing.
         /// </summary>
         /// <param name="sender">Unimportant.</param>
-        /// <param name="spack">Unimportant.</param>
-        public void handleFullscreen(Object sender, EventArgs spack)
+        /// <param name="args">Unimportant.</param>
+        public void handleFullscreen(Object sender, EventArgs args)
         {
         }
 
@@ -245,12 +245,12 @@ namespace CloverLibrary.Scenes
         /// Handles the menu interaction with the effects volume.
         /// </summary>
         /// <param name="sender">Unimportant.</param>
-        /// <param name="spack">Unimportant.</param>
-        public void handleEffects(Object sender, EventArgs spack)
+        /// <param name="args">Unimportant.</param>
+        public void handleEffects(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.West)
                 {
                     Settings.getInstance().State.EffectsVolume -= 0.1f;
@@ -277,12 +277,12 @@ namespace CloverLibrary.Scenes
         /// Handles the music volume being adjusted.
         /// </summary>
         /// <param name="sender">Unimportant.</param>
-        /// <param name="spack">Unimportant.</param>
-        public void handleMusic(Object sender, EventArgs spack)
+        /// <param name="args">Unimportant.</param>
+        public void handleMusic(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.West)
                 {
                     Settings.getInstance().State.MusicVolume -= 0.1f;
