@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
-using CloverLibrary.Newspapers;
 using CloverLibrary.Common;
 using CommonLibrary.common;
 using CommonLibrary.scenes;
@@ -32,11 +31,7 @@ namespace CloverLibrary.Scenes
 
         public NewspaperScene(Game game, string identifier) : base(game)
         {
-            Dictionary<string, Newspaper> library;
-
-            // The library fetched here is never read; text comes from the translations keyed by
-            // identifier.
-            library = (Dictionary<string, Newspaper>)game.Services.GetService(typeof(Dictionary<string, Newspaper>));
+            // Text comes from the translations keyed by identifier.
             this.date = TranslationManager.CurrentTranslation().Translations["newspaper.date." + identifier];
             this.story = TranslationManager.CurrentTranslation().Translations["newspaper.story." + identifier];
             // Turns the literal two-character "\n" sequences in the translation into real line
