@@ -329,14 +329,10 @@ namespace CloverLibrary.Scenes
         /// <returns>A float value.</returns>
         protected virtual float getMenuSectionHeight(Rectangle menuArea)
         {
-            float result = 0;
-
             // The top 10% of the area is held back for margins and the rest is split evenly, e.g.
             // a 720 px area with 4 items gives 162 px per section. Zero items would divide by
             // zero.
-            result = (menuArea.Height - (menuArea.Height * 0.10f)) / menu.getMenuItems().Count;
-
-            return result;
+            return (menuArea.Height - (menuArea.Height * 0.10f)) / menu.getMenuItems().Count;
         }
 
         /// <summary>

@@ -327,10 +327,9 @@ namespace CloverLibrary.Scenes
 
         private void LoadBackgrounds()
         {
-            List<string> bgNames = new List<string>();
             // The list of background names comes from a content asset. Each name is loaded
             // relative to "graphics/".
-            bgNames = Game.Content.Load<List<string>>("maps/VillageBackgrounds");
+            List<string> bgNames = Game.Content.Load<List<string>>("maps/VillageBackgrounds");
             foreach(string bgName in bgNames)
             {
                 backgrounds.Add(Game.Content.Load<Texture2D>(@"graphics/" + bgName));
