@@ -34,7 +34,7 @@ namespace CloverLibrary.Scenes
 
         protected TextListMenu menu;
 
-        private Microsoft.Xna.Framework.Graphics.ResolveTexture2D previousScene;
+        private ResolveTexture2D previousScene;
 
         protected List<Texture2D> allItemBackgrounds;
         protected List<Texture2D> itemBackgrounds;
@@ -48,7 +48,7 @@ namespace CloverLibrary.Scenes
         protected int currentItem;
         protected Timer dropTimer;
 
-        protected CloverMenuScene(Microsoft.Xna.Framework.Game game)
+        protected CloverMenuScene(Game game)
             : base(game)
         {
             enabled = new Color(255, 255, 255, 128);
@@ -204,7 +204,7 @@ namespace CloverLibrary.Scenes
 
                 rumbler.addEvent(new RumbleEvent(100, 1.0f, 1.0f));
 
-                Microsoft.Xna.Framework.Audio.Cue tinkGood = XACTSoundManager.getInstance().PlayCue("Clonk");
+                Cue tinkGood = XACTSoundManager.getInstance().PlayCue("Clonk");
                 tinkGood.SetVariable("Volume", Settings.getInstance().State.EffectsVolume);
             }
             else if (control.menuUp(controllers))
@@ -213,7 +213,7 @@ namespace CloverLibrary.Scenes
 
                 rumbler.addEvent(new RumbleEvent(100, 1.0f, 1.0f));
 
-                Microsoft.Xna.Framework.Audio.Cue tinkGood = XACTSoundManager.getInstance().PlayCue("Clonk");
+                Cue tinkGood = XACTSoundManager.getInstance().PlayCue("Clonk");
                 tinkGood.SetVariable("Volume", Settings.getInstance().State.EffectsVolume);
             }
 
@@ -235,7 +235,7 @@ namespace CloverLibrary.Scenes
             {
                 SceneManager.getInstance().requestHide(this);
 
-                Microsoft.Xna.Framework.Audio.Cue tinkBad = XACTSoundManager.getInstance().PlayCue("Clonk Bad");
+                Cue tinkBad = XACTSoundManager.getInstance().PlayCue("Clonk Bad");
                 tinkBad.SetVariable("Volume", Settings.getInstance().State.EffectsVolume);
             }
         }
@@ -403,7 +403,7 @@ namespace CloverLibrary.Scenes
                 renderedItems.Add(new Texture2D(Game.GraphicsDevice, (int)maxBackgroundDimensions.X + SHADOW_OFFSET, (int)maxBackgroundDimensions.Y + SHADOW_OFFSET, 1, TextureUsage.None, SurfaceFormat.Color));
             }
 
-            previousScene = new Microsoft.Xna.Framework.Graphics.ResolveTexture2D(GraphicsDevice, GraphicsDevice.PresentationParameters.BackBufferWidth, GraphicsDevice.PresentationParameters.BackBufferHeight, 1, SurfaceFormat.Color);
+            previousScene = new ResolveTexture2D(GraphicsDevice, GraphicsDevice.PresentationParameters.BackBufferWidth, GraphicsDevice.PresentationParameters.BackBufferHeight, 1, SurfaceFormat.Color);
         }
 
         protected abstract float getStartingHorizontalItemOffset();
@@ -497,7 +497,7 @@ namespace CloverLibrary.Scenes
     /// </summary>
     public abstract class WonkyCloverMenuScene : CloverMenuScene, DrawAbovePaper
     {
-        protected WonkyCloverMenuScene(Microsoft.Xna.Framework.Game game)
+        protected WonkyCloverMenuScene(Game game)
             : base(game)
         { }
 

@@ -81,7 +81,7 @@ namespace CloverLibrary.Scenes
         /// Creates a new DialogueScene.
         /// </summary>
         /// <param name="game"></param>
-        public DialogueScene(Microsoft.Xna.Framework.Game game)
+        public DialogueScene(Game game)
             : base(game)
         {
             promptColour = new Color(255, 230, 172, 128);
@@ -130,7 +130,7 @@ namespace CloverLibrary.Scenes
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="args"></param>
-        public void resetHandler(System.Object sender, System.EventArgs args)
+        public void resetHandler(object sender, EventArgs args)
         {
             constructPreviousScene();
         }

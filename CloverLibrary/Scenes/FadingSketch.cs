@@ -29,7 +29,7 @@ namespace CloverLibrary.Scenes
 		private Texture2D texture;
 		private string textureName;
 
-		private CommonLibrary.common.Camera camera;
+		private Camera camera;
 		private SpriteBatch spriteBatch;
 		private Color fadeColour;
 

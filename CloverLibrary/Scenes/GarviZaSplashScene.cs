@@ -79,7 +79,7 @@ namespace CloverLibrary.Scenes
 		/// </summary>
 		/// <param name="game">The Microsoft Game object</param>
 		/// <param name="theTask">The task to run in the background</param>
-		public GarviZaSplashScene(Microsoft.Xna.Framework.Game game, ObservableThreadTask theTask)
+		public GarviZaSplashScene(Game game, ObservableThreadTask theTask)
 			: base(game, theTask)
 		{
 			// The scene clock starts at zero here and only Update advances it, so every START_
@@ -339,7 +339,7 @@ namespace CloverLibrary.Scenes
 		/// </summary>
 		/// <param name="sender">The object requesting last preparation</param>
 		/// <param name="args">The arguments to this request</param>
-		public void doAfterLoad(object sender, System.EventArgs args)
+		public void doAfterLoad(object sender, EventArgs args)
 		{
 			// The title screen is requested before the textures are released; the scene must not
 			// draw after this runs.

@@ -197,7 +197,7 @@ namespace CloverLibrary.Scenes
             if (scheme.affirm(controllers) || scheme.negate(controllers))
             {
                 Cue theCue = XACTSoundManager.getInstance().PlayCue("Clonk Bad");
-                theCue.SetVariable("Volume", CommonLibrary.common.Settings.getInstance().State.EffectsVolume);
+                theCue.SetVariable("Volume", Settings.getInstance().State.EffectsVolume);
                 SceneManager.getInstance().requestHide(this);
             }
         }

@@ -84,7 +84,7 @@ namespace CloverLibrary.Scenes
                 }
                 else
                 {
-                    this.menu.addMenuItem(new MenuItem(CommonLibrary.common.TranslationManager.CurrentTranslation().Translations["ui.label.empty"], null));
+                    this.menu.addMenuItem(new MenuItem(TranslationManager.CurrentTranslation().Translations["ui.label.empty"], null));
                 }
             }
 
@@ -121,7 +121,7 @@ namespace CloverLibrary.Scenes
             base.setupShortcuts();
 
             this.shortcuts.AddShortcut(
-                CommonLibrary.common.TranslationManager.CurrentTranslation().Translations["ui.label.done"],
+                TranslationManager.CurrentTranslation().Translations["ui.label.done"],
                 ((CloverControlScheme)ControlScheme.getPreferredScheme()).getNegate());
         }
 

@@ -20,7 +20,7 @@ namespace CloverLibrary.Scenes
     /// <summary>
     /// The main running scene of the game, when the player is walking around and running through the various locations is when this scene is active.
     /// </summary>
-    public class MovementScene : CommonLibrary.scenes.GameScene
+    public class MovementScene : GameScene
     {
         /// <summary>
         /// Gravitational constant.

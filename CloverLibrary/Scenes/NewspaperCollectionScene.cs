@@ -137,7 +137,7 @@ namespace CloverLibrary.Scenes
 			// The small rotation, in radians, gives the printed date a slight tilt; the story text
 			// uses a similar angle.
 			getSpriteBatch().DrawString(headerFont, currentNewspaper.Date, new Vector2(topLeftPosition.X + 45, topLeftPosition.Y + 67), new Color(0, 0, 0, 230), 0.010453292f, Vector2.Zero, 1.0f, SpriteEffects.None, 0f);
-			DialogueScene.DrawWrappedLines(storyLines, CommonLibrary.common.TranslationManager.CurrentTranslation().NewspaperFont, textRectangle, DialogueScene.TextAlignment.TopLeft, wrappedBounds, getSpriteBatch(), Vector2.Zero, textColour, 0.011453292f);
+			DialogueScene.DrawWrappedLines(storyLines, TranslationManager.CurrentTranslation().NewspaperFont, textRectangle, DialogueScene.TextAlignment.TopLeft, wrappedBounds, getSpriteBatch(), Vector2.Zero, textColour, 0.011453292f);
 			base.Draw(gameTime);
 		}
 
@@ -175,7 +175,7 @@ namespace CloverLibrary.Scenes
 			orderedPapers.Sort();
 			// currentIndex is kept between visits; if progress is empty this indexing throws.
 			currentNewspaper = orderedPapers[currentIndex];
-			storyLines = DialogueScene.WrapLines(CommonLibrary.common.TranslationManager.CurrentTranslation().NewspaperFont, textRectangle, currentNewspaper.Story, out wrappedBounds);
+			storyLines = DialogueScene.WrapLines(TranslationManager.CurrentTranslation().NewspaperFont, textRectangle, currentNewspaper.Story, out wrappedBounds);
 			var transition = new MoveInTransition();
 			transition.StartFrom = "down";
 			transition.Duration = 300;
@@ -254,8 +254,8 @@ namespace CloverLibrary.Scenes
 		protected virtual void setupShortcuts()
 		{
 			shortcuts.ClearShortcuts();
-			shortcuts.AddShortcut(CommonLibrary.common.TranslationManager.CurrentTranslation().Translations["ui.label.navigate"], ((CloverControlScheme) ControlScheme.getPreferredScheme()).getMoveImage());
-			shortcuts.AddShortcut(CommonLibrary.common.TranslationManager.CurrentTranslation().Translations["ui.label.done"], ControlScheme.getPreferredScheme().getNegate());
+			shortcuts.AddShortcut(TranslationManager.CurrentTranslation().Translations["ui.label.navigate"], ((CloverControlScheme) ControlScheme.getPreferredScheme()).getMoveImage());
+			shortcuts.AddShortcut(TranslationManager.CurrentTranslation().Translations["ui.label.done"], ControlScheme.getPreferredScheme().getNegate());
 		}
 
 		private void playSound()

@@ -83,7 +83,7 @@ namespace CloverLibrary.Scenes
         /// Constructor. Takes a game for this scene to work off of.
         /// </summary>
         /// <param name="game">The game this scene works inside of.</param>
-        public OptionsScene(Microsoft.Xna.Framework.Game game) : base(game)
+        public OptionsScene(Game game) : base(game)
         {
             // The menu is built here, so its items exist before Initialize runs. Translations are
             // read through the static CurrentTranslation, so this does not depend on the
@@ -114,11 +114,11 @@ namespace CloverLibrary.Scenes
 
                     // The current language is copied into the settings state right before saving,
                     // so it is stored together with the other settings.
-                    if (CloverLibrary.Save.SaveManagerAbstract.getInstance().SaveEnabled)
+                    if (SaveManagerAbstract.getInstance().SaveEnabled)
                     {
                         ((CloverSettingsState)Settings.getInstance().State).LanguageKey =
                             TranslationManager.CurrentTranslation().Language;
-                        CloverLibrary.Save.SaveManagerAbstract.getInstance().saveSettings();
+                        SaveManagerAbstract.getInstance().saveSettings();
                     }
 
                     // Endure that nobody can go back into this page and arbitrarily decide we've
@@ -426,10 +426,10 @@ namespace CloverLibrary.Scenes
                 this.languageOptionsMenuItem.OnInteract.Invoke(this, null);
             }
 
-            if (CloverLibrary.Save.SaveManagerAbstract.getInstance().SaveEnabled)
+            if (SaveManagerAbstract.getInstance().SaveEnabled)
             {
                 // Reloading from disk discards any volume or hint changes made without accepting.
-                CloverLibrary.Save.SaveManagerAbstract.getInstance().loadSettingsFromDisk();
+                SaveManagerAbstract.getInstance().loadSettingsFromDisk();
                 this.setDisplayFromSettings();
                 screenOptionsMenuItem.invoke(null, null);
             }

@@ -18,13 +18,13 @@ namespace CloverLibrary.Scenes
     {
         private SinePulser pulser;
 
-        public PauseScene(Microsoft.Xna.Framework.Game game)
+        public PauseScene(Game game)
             : base(game)
         {
             // The menu must exist before Initialize, because base Initialize sizes the render
             // targets from its item count.
             refreshMenuItems();
-            base.addComponent(new CloverLibrary.Save.StorageMonitor(base.Game));
+            base.addComponent(new StorageMonitor(base.Game));
         }
 
         #region Menu event handlers
@@ -47,7 +47,7 @@ namespace CloverLibrary.Scenes
                 Microsoft.Xna.Framework.Audio.Cue tinkGood = XACTSoundManager.getInstance().PlayCue("Clonk Good");
                 tinkGood.SetVariable("Volume", Settings.getInstance().State.EffectsVolume);
 
-                CloverConfirmationScene confirm = new CloverConfirmationScene(Game, CommonLibrary.common.TranslationManager.CurrentTranslation().Translations["ui.prompt.loseunsavedprogress"], handleExit, null);
+                CloverConfirmationScene confirm = new CloverConfirmationScene(Game, TranslationManager.CurrentTranslation().Translations["ui.prompt.loseunsavedprogress"], handleExit, null);
                 SceneManager.getInstance().requestShow(confirm);
             }
         }
@@ -112,7 +112,7 @@ namespace CloverLibrary.Scenes
         {
             base.Initialize();
 
-            pulser = new CommonLibrary.common.SinePulser(Game, 1000);
+            pulser = new SinePulser(Game, 1000);
             base.addComponent(pulser);
         }
 
@@ -147,7 +147,7 @@ namespace CloverLibrary.Scenes
         {
             base.setupShortcuts();
 
-            shortcuts.AddShortcut(CommonLibrary.common.TranslationManager.CurrentTranslation().Translations["ui.label.return"], ControlScheme.getPreferredScheme().getNegate());
+            shortcuts.AddShortcut(TranslationManager.CurrentTranslation().Translations["ui.label.return"], ControlScheme.getPreferredScheme().getNegate());
         }
 
         protected void refreshMenuItems()

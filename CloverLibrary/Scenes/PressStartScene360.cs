@@ -17,12 +17,12 @@ namespace CloverLibrary.Scenes
 		protected bool storageSelectorRequested;
 		private TranslationManager translations;
 
-		public PressStartScene360(Microsoft.Xna.Framework.Game game) : base(game)
+		public PressStartScene360(Game game) : base(game)
 		{
 			storageSelectorRequested = false;
 		}
 
-		public PressStartScene360(Microsoft.Xna.Framework.Game game, ControllerChange controllers) : base(game)
+		public PressStartScene360(Game game, ControllerChange controllers) : base(game)
 		{
 			storageSelectorRequested = false;
 		}
@@ -30,7 +30,7 @@ namespace CloverLibrary.Scenes
 		public override void Initialize()
 		{
 			base.Initialize();
-			translations = (CommonLibrary.common.TranslationManager) Game.Services.GetService(typeof(TranslationManager));
+			translations = (TranslationManager) Game.Services.GetService(typeof(TranslationManager));
 		}
 
 		public override void resetState()
@@ -119,7 +119,7 @@ namespace CloverLibrary.Scenes
 				if(saveManager.settingsFileExists())
 				{
 					saveManager.loadSettingsFromDisk();
-					CommonLibrary.common.TranslationManager.SetCurrentTranslation(translations.getTranslation(((Common.CloverSettingsState) Settings.getInstance().State).LanguageKey));
+					TranslationManager.SetCurrentTranslation(translations.getTranslation(((Common.CloverSettingsState) Settings.getInstance().State).LanguageKey));
 					SceneManager.getInstance().requestShow(new GarviZaSplashScene(Game, new ThreadTasks.InitialiseMovementSceneTask()));
 					SceneManager.getInstance().requestHide(this);
 				}
@@ -134,7 +134,7 @@ namespace CloverLibrary.Scenes
 		protected void showNoSavePrompt()
 		{
 			storageSelectorRequested = false;
-			var scene = new CloverConfirmationScene(Game, CommonLibrary.common.TranslationManager.CurrentTranslation().Translations["ui.prompt.nosignin"], startWithoutSave, selectDeviceAgain);
+			var scene = new CloverConfirmationScene(Game, TranslationManager.CurrentTranslation().Translations["ui.prompt.nosignin"], startWithoutSave, selectDeviceAgain);
 			SceneManager.getInstance().requestShow(scene);
 		}
 	}

@@ -40,7 +40,7 @@ namespace CloverLibrary.Scenes
         private bool wasTrialMode;
         private SinePulser pulser;
 
-        public StartMenuScene(Microsoft.Xna.Framework.Game game) : base(game)
+        public StartMenuScene(Game game) : base(game)
         {
             refreshMenuItems();
             this.addComponent(new StorageMonitor(this.Game));
