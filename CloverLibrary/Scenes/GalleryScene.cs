@@ -327,10 +327,9 @@ namespace CloverLibrary.Scenes
 
         private void LoadBackgrounds()
         {
-            List<string> bgNames = new List<string>();
             // The list of background names comes from a content asset. Each name is loaded
             // relative to "graphics/".
-            bgNames = Game.Content.Load<List<string>>("maps/VillageBackgrounds");
+            List<string> bgNames = Game.Content.Load<List<string>>("maps/VillageBackgrounds");
             foreach(string bgName in bgNames)
             {
                 backgrounds.Add(Game.Content.Load<Texture2D>(@"graphics/" + bgName));
@@ -493,14 +492,14 @@ namespace CloverLibrary.Scenes
         {
             // Fading alpha falls linearly over the change interval. At 5000 of 20000 ms it is 255
             // * 0.75, which gives 191, and it reaches 0 just as the next change occurs.
-            backgroundFadeColour.A = (byte)(255.0d * (1.0d - (elapsedTime/(double)CHANGE_BACKGROUND_EVERY)));
+            backgroundFadeColour.A = (byte)(255.0d * (1.0d - (elapsedTime/CHANGE_BACKGROUND_EVERY)));
         }
 
         private void updateBackgroundScale()
         {
             // Zoom grows linearly up to BACKGROUND_ZOOM_FACTOR over the interval. At 10000 ms the
             // amount is 0.25, so the solid scale is 1.25 and the fading scale is 1.75.
-            float amountToZoom = (float)((elapsedTime/(double)CHANGE_BACKGROUND_EVERY) * (double)BACKGROUND_ZOOM_FACTOR);
+            float amountToZoom = (float)((elapsedTime/CHANGE_BACKGROUND_EVERY) * BACKGROUND_ZOOM_FACTOR);
             solidBackgroundScale = 1.0f + amountToZoom;
             // The fading layer starts at 1.5, which is where the old solid layer ended, so the
             // image keeps its zoom when it changes roles.
@@ -740,11 +739,11 @@ namespace CloverLibrary.Scenes
             int right = camera.getViewableArea().Right - 64;
             int width = right - left;
             int top = camera.getViewableArea().Bottom - UI_HEIGHT;
-            float textHeight = top + 53;
+            float textTop = top + 53;
             // Buttons are scaled so the navigate icon matches the font's line height. A 56 px icon
             // with 28 px spacing gives 0.5.
             float buttonScale = (float)fontSmall.LineSpacing/(float)buttonNavigate.Height;
-            Rectangle uiArea = new Rectangle(left, (int) textHeight, width, UI_HEIGHT);
+            Rectangle uiArea = new Rectangle(left, (int) textTop, width, UI_HEIGHT);
             getSpriteBatch().Draw(backgroundUI, new Vector2(camera.getViewableArea().Left + 340, top), uiColour);
             drawButton(buttonAffirm, TranslationManager.CurrentTranslation().Translations["ui.label.fullscreen"], buttonScale, uiArea, ButtonAlignment.Left);
             drawButton(buttonNavigate, TranslationManager.CurrentTranslation().Translations["ui.label.navigate"], buttonScale, uiArea, ButtonAlignment.Centre);

@@ -197,8 +197,8 @@ namespace CloverLibrary.Scenes
             if (scheme.affirm(controllers) || scheme.negate(controllers))
             {
                 Cue theCue = XACTSoundManager.getInstance().PlayCue("Clonk Bad");
-                theCue.SetVariable("Volume", CommonLibrary.common.Settings.getInstance().State.EffectsVolume);
-                SceneManager.getInstance().requestHide((GameScene)this);
+                theCue.SetVariable("Volume", Settings.getInstance().State.EffectsVolume);
+                SceneManager.getInstance().requestHide(this);
             }
         }
 

@@ -137,7 +137,7 @@ namespace CloverLibrary.Scenes
 			// The small rotation, in radians, gives the printed date a slight tilt; the story text
 			// uses a similar angle.
 			getSpriteBatch().DrawString(headerFont, currentNewspaper.Date, new Vector2(topLeftPosition.X + 45, topLeftPosition.Y + 67), new Color(0, 0, 0, 230), 0.010453292f, Vector2.Zero, 1.0f, SpriteEffects.None, 0f);
-			DialogueScene.DrawWrappedLines(storyLines, CommonLibrary.common.TranslationManager.CurrentTranslation().NewspaperFont, textRectangle, DialogueScene.TextAlignment.TopLeft, wrappedBounds, getSpriteBatch(), Vector2.Zero, textColour, 0.011453292f);
+			DialogueScene.DrawWrappedLines(storyLines, TranslationManager.CurrentTranslation().NewspaperFont, textRectangle, DialogueScene.TextAlignment.TopLeft, wrappedBounds, getSpriteBatch(), Vector2.Zero, textColour, 0.011453292f);
 			base.Draw(gameTime);
 		}
 
@@ -163,19 +163,19 @@ namespace CloverLibrary.Scenes
 			orderedPapers.Clear();
 			for(var index = 0; index < NewspaperUnlockProgress.getInstance().State.Progress.Count; index++)
 			{
-				var tempNewspaperKey = NewspaperUnlockProgress.getInstance().State.Progress[index];
+				var newspaperKey = NewspaperUnlockProgress.getInstance().State.Progress[index];
 				// Every unlocked key must exist in the newspaper dictionary and in the
 				// translations, otherwise the lookup throws.
-				orderedPapers.Add(newspapers[tempNewspaperKey]);
-				orderedPapers[index].Date = TranslationManager.CurrentTranslation().Translations["newspaper.date." + tempNewspaperKey];
+				orderedPapers.Add(newspapers[newspaperKey]);
+				orderedPapers[index].Date = TranslationManager.CurrentTranslation().Translations["newspaper.date." + newspaperKey];
 				// Translation strings hold a literal backslash-n, which is turned into a real line
 				// break here.
-				orderedPapers[index].Story = TranslationManager.CurrentTranslation().Translations["newspaper.story." + tempNewspaperKey].Replace("\\n", "\n");
+				orderedPapers[index].Story = TranslationManager.CurrentTranslation().Translations["newspaper.story." + newspaperKey].Replace("\\n", "\n");
 			}
 			orderedPapers.Sort();
 			// currentIndex is kept between visits; if progress is empty this indexing throws.
 			currentNewspaper = orderedPapers[currentIndex];
-			storyLines = DialogueScene.WrapLines(CommonLibrary.common.TranslationManager.CurrentTranslation().NewspaperFont, textRectangle, currentNewspaper.Story, out wrappedBounds);
+			storyLines = DialogueScene.WrapLines(TranslationManager.CurrentTranslation().NewspaperFont, textRectangle, currentNewspaper.Story, out wrappedBounds);
 			var transition = new MoveInTransition();
 			transition.StartFrom = "down";
 			transition.Duration = 300;
@@ -254,8 +254,8 @@ namespace CloverLibrary.Scenes
 		protected virtual void setupShortcuts()
 		{
 			shortcuts.ClearShortcuts();
-			shortcuts.AddShortcut(CommonLibrary.common.TranslationManager.CurrentTranslation().Translations["ui.label.navigate"], ((CloverControlScheme) ControlScheme.getPreferredScheme()).getMoveImage());
-			shortcuts.AddShortcut(CommonLibrary.common.TranslationManager.CurrentTranslation().Translations["ui.label.done"], ControlScheme.getPreferredScheme().getNegate());
+			shortcuts.AddShortcut(TranslationManager.CurrentTranslation().Translations["ui.label.navigate"], ((CloverControlScheme) ControlScheme.getPreferredScheme()).getMoveImage());
+			shortcuts.AddShortcut(TranslationManager.CurrentTranslation().Translations["ui.label.done"], ControlScheme.getPreferredScheme().getNegate());
 		}
 
 		private void playSound()

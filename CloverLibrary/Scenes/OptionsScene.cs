@@ -83,7 +83,7 @@ namespace CloverLibrary.Scenes
         /// Constructor. Takes a game for this scene to work off of.
         /// </summary>
         /// <param name="game">The game this scene works inside of.</param>
-        public OptionsScene(Microsoft.Xna.Framework.Game game) : base(game)
+        public OptionsScene(Game game) : base(game)
         {
             // The menu is built here, so its items exist before Initialize runs. Translations are
             // read through the static CurrentTranslation, so this does not depend on the
@@ -98,12 +98,12 @@ namespace CloverLibrary.Scenes
         /// a step from its current options.
         /// </summary>
         /// <param name="sender">Not important.</param>
-        /// <param name="spack">Not important.</param>
-        public void handleAccept(Object sender, EventArgs spack)
+        /// <param name="args">Not important.</param>
+        public void handleAccept(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.Enter)
                 {
                     // Before going back to the last scene, try to save our settings.
@@ -114,11 +114,11 @@ namespace CloverLibrary.Scenes
 
                     // The current language is copied into the settings state right before saving,
                     // so it is stored together with the other settings.
-                    if (CloverLibrary.Save.SaveManagerAbstract.getInstance().SaveEnabled)
+                    if (SaveManagerAbstract.getInstance().SaveEnabled)
                     {
                         ((CloverSettingsState)Settings.getInstance().State).LanguageKey =
                             TranslationManager.CurrentTranslation().Language;
-                        CloverLibrary.Save.SaveManagerAbstract.getInstance().saveSettings();
+                        SaveManagerAbstract.getInstance().saveSettings();
                     }
 
                     // Endure that nobody can go back into this page and arbitrarily decide we've
@@ -137,12 +137,12 @@ namespace CloverLibrary.Scenes
         /// Handles the rumble menu item interaction.
         /// </summary>
         /// <param name="sender">Not important.</param>
-        /// <param name="spack">Not important.</param>
-        public void handleRumble(Object sender, EventArgs spack)
+        /// <param name="args">Not important.</param>
+        public void handleRumble(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.West ||
                     menuArgs.getInput() == MenuEventArgs.Input.East ||
                     menuArgs.getInput() == MenuEventArgs.Input.Enter)
@@ -163,12 +163,12 @@ namespace CloverLibrary.Scenes
         /// Handles the use prompts interactions.
         /// </summary>
         /// <param name="sender">Not important.</param>
-        /// <param name="spack">Not important.</param>
-        public void handleUsePrompts(Object sender, EventArgs spack)
+        /// <param name="args">Not important.</param>
+        public void handleUsePrompts(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.West ||
                     menuArgs.getInput() == MenuEventArgs.Input.East ||
                     menuArgs.getInput() == MenuEventArgs.Input.Enter)
@@ -211,8 +211,8 @@ namespace CloverLibrary.Scenes
         /// Handler for the fullscreen option. The display mode is fixed, so this does nothing.
         /// </summary>
         /// <param name="sender">Unimportant.</param>
-        /// <param name="spack">Unimportant.</param>
-        public void handleFullscreen(Object sender, EventArgs spack)
+        /// <param name="args">Unimportant.</param>
+        public void handleFullscreen(Object sender, EventArgs args)
         {
         }
 
@@ -245,12 +245,12 @@ namespace CloverLibrary.Scenes
         /// Handles the menu interaction with the effects volume.
         /// </summary>
         /// <param name="sender">Unimportant.</param>
-        /// <param name="spack">Unimportant.</param>
-        public void handleEffects(Object sender, EventArgs spack)
+        /// <param name="args">Unimportant.</param>
+        public void handleEffects(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.West)
                 {
                     Settings.getInstance().State.EffectsVolume -= 0.1f;
@@ -277,12 +277,12 @@ namespace CloverLibrary.Scenes
         /// Handles the music volume being adjusted.
         /// </summary>
         /// <param name="sender">Unimportant.</param>
-        /// <param name="spack">Unimportant.</param>
-        public void handleMusic(Object sender, EventArgs spack)
+        /// <param name="args">Unimportant.</param>
+        public void handleMusic(Object sender, EventArgs args)
         {
-            if (spack is MenuEventArgs)
+            if (args is MenuEventArgs)
             {
-                MenuEventArgs menuArgs = (MenuEventArgs)spack;
+                MenuEventArgs menuArgs = (MenuEventArgs)args;
                 if (menuArgs.getInput() == MenuEventArgs.Input.West)
                 {
                     Settings.getInstance().State.MusicVolume -= 0.1f;
@@ -423,13 +423,13 @@ namespace CloverLibrary.Scenes
             if (this.previousLanguage != this.languageOptionsMenuItem.getCurrentlySelected())
             {
                 this.languageOptionsMenuItem.select(this.previousLanguage);
-                ((MenuItem)this.languageOptionsMenuItem).OnInteract.Invoke(this, null);
+                this.languageOptionsMenuItem.OnInteract.Invoke(this, null);
             }
 
-            if (CloverLibrary.Save.SaveManagerAbstract.getInstance().SaveEnabled)
+            if (SaveManagerAbstract.getInstance().SaveEnabled)
             {
                 // Reloading from disk discards any volume or hint changes made without accepting.
-                CloverLibrary.Save.SaveManagerAbstract.getInstance().loadSettingsFromDisk();
+                SaveManagerAbstract.getInstance().loadSettingsFromDisk();
                 this.setDisplayFromSettings();
                 screenOptionsMenuItem.invoke(null, null);
             }

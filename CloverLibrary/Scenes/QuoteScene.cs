@@ -108,16 +108,16 @@ namespace CloverLibrary.Scenes
 
             if (this.isSleeping() == false)
             {
-                Vector2   center;
+                Vector2   topLeft;
                 Rectangle area;
 
                 // Text is wrapped inside a 1024×576 area centred in the camera view.
-                center = camera.getTopLeftIfICentreThis(new Vector2(1024, 576));
-                area   = new Rectangle((int)center.X, (int)center.Y, 1024, 576);
+                topLeft = camera.getTopLeftIfICentreThis(new Vector2(1024, 576));
+                area   = new Rectangle((int)topLeft.X, (int)topLeft.Y, 1024, 576);
 
                 // Text alpha follows the current transition's fade colour, so the text fades with
                 // the scene.
-                DialogueScene.WrapAndDrawString(this.getSpriteBatch(), this.font, this.activeQuote, area, new Color((byte)197, (byte)131, (byte)62, (byte)this.FadeColour.A), DialogueScene.TextAlignment.Middle, true, Vector2.Zero);
+                DialogueScene.WrapAndDrawString(this.getSpriteBatch(), this.font, this.activeQuote, area, new Color(197, 131, 62, this.FadeColour.A), DialogueScene.TextAlignment.Middle, true, Vector2.Zero);
             }
         }
 
@@ -154,7 +154,7 @@ namespace CloverLibrary.Scenes
 
         protected override void doBeforeShow()
         {
-            XACTSoundManager.getInstance().SetMusicVolume(Settings.getInstance().State.MusicVolume * 1.0f);
+            XACTSoundManager.getInstance().SetMusicVolume(Settings.getInstance().State.MusicVolume);
 
             FadeOutTransition fadeTransition;
 
