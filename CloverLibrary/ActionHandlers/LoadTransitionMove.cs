@@ -217,7 +217,7 @@ namespace CloverLibrary.ActionHandlers
 			Scenes.CloverMovementInteractionScheme.disable();
 
 			// Cloning state
-			((Actor)MapManager.getInstance().ActiveMap.Player).State = new Using((Actor)MapManager.getInstance().ActiveMap.Player, false);
+			MapManager.getInstance().ActiveMap.Player.State = new Using(MapManager.getInstance().ActiveMap.Player, false);
 
 			// Start transition out of current screen
 			if (this.TransitionOut != null)
@@ -302,7 +302,7 @@ namespace CloverLibrary.ActionHandlers
 		private void startInTransition()
 		{
 			// Reset it to normal state
-			((Actor)MapManager.getInstance().ActiveMap.Player).State = new Standing((Actor)MapManager.getInstance().ActiveMap.Player);
+			MapManager.getInstance().ActiveMap.Player.State = new Standing(MapManager.getInstance().ActiveMap.Player);
 
 			// Reset interactions
 			Scenes.CloverMovementInteractionScheme.enable();

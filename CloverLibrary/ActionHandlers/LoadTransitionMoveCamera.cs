@@ -56,7 +56,7 @@ namespace CloverLibrary.ActionHandlers {
         public void doAfterLoading(object sender, EventArgs args) {
             // Move the player to the new map.
             MapManager.getInstance().movePlayerToMap(Map, Destination);
-            ((Actor) MapManager.getInstance().ActiveMap.Player).Behaviour = new Inert();
+            MapManager.getInstance().ActiveMap.Player.Behaviour = new Inert();
             ((CloverPlayer) MapManager.getInstance().ActiveMap.Player).disablePlayerFocus();
             camera.setFocusPoint(Destination);
             
