@@ -31,12 +31,11 @@ namespace CloverLibrary.ActionHandlers
 
         public override void handleEvent(object instigator, object actedUpon)
         {
-            // The indexed object must be an Actor, or the cast below throws.
-            IndexableObject theActor = ObjectIndex.getInstance().getObject(this.Identifier);
-            Actor theActorAsActor = (Actor)theActor;
+            // The indexed object must be an Actor, or the cast throws.
+            Actor actor = (Actor)ObjectIndex.getInstance().getObject(this.Identifier);
 
             // PurgeHandlers is optional in content and defaults to false when it is absent.
-            MapManager.getInstance().limbofy(theActorAsActor, PurgeHandlers);
+            MapManager.getInstance().limbofy(actor, PurgeHandlers);
 
             this.state = HandlerState.Done;
         }
