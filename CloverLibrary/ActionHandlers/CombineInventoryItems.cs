@@ -22,7 +22,7 @@ namespace CloverLibrary.ActionHandlers
         public override void update(GameTime gameTime) { }
         public override void handleEvent(object instigator, object actedUpon) {
             bool success = false;
-            InventoryBag inst = (InventoryBag)instigator;
+            InventoryBag bag = (InventoryBag)instigator;
             // The result name is not checked here, so an unknown result name reaches the
             // Collectable cast unchecked.
             if (ObjectIndex.getInstance().containsObject(FirstItemName) &&
@@ -32,8 +32,8 @@ namespace CloverLibrary.ActionHandlers
                 Collectable first = (Collectable)ObjectIndex.getInstance().getObject(FirstItemName);
                 Collectable second = (Collectable)ObjectIndex.getInstance().getObject(SecondItemName);
                 Collectable result = (Collectable)ObjectIndex.getInstance().getObject(ResultingItemName);
-                int firstItemInBagIndex = inst.containsItem(first);
-                int secondItemInBagIndex = inst.containsItem(second);
+                int firstItemInBagIndex = bag.containsItem(first);
+                int secondItemInBagIndex = bag.containsItem(second);
                 // Each item must either be the item under the player or be in the bag.
                 if (parentMap.getItemAt(player.getIntersectionBounds()) == first || firstItemInBagIndex != -1) {
                     if (parentMap.getItemAt(player.getIntersectionBounds()) == second || secondItemInBagIndex != -1) {
@@ -48,10 +48,10 @@ namespace CloverLibrary.ActionHandlers
                             MapManager.getInstance().ActiveMap.Player.Position);
                         // Consolidates before pickUp and again after it, so the bag is compacted
                         // around the new item.
-                        inst.BagState.consolidate();
-                        inst.pickUp(index, result);
+                        bag.BagState.consolidate();
+                        bag.pickUp(index, result);
                         success = true;
-                        inst.BagState.consolidate();
+                        bag.BagState.consolidate();
                     }
                 }
             }
