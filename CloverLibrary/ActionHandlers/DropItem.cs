@@ -30,13 +30,13 @@ namespace CloverLibrary.ActionHandlers
             CloverPlayer player = (CloverPlayer)MapManager.getInstance().ActiveMap.Player;
             //If the item doesn't exist, or the player doesn't have it, there's nothing to do.
             if (ObjectIndex.getInstance().containsObject(Identifier)) {
-                Collectable col = (Collectable)ObjectIndex.getInstance().getObject(Identifier);
-                int index = player.Bag.containsItem(col);
+                Collectable collectable = (Collectable)ObjectIndex.getInstance().getObject(Identifier);
+                int index = player.Bag.containsItem(collectable);
                 if (index != -1) {
-                    player.Bag.drop(col);
+                    player.Bag.drop(collectable);
                     // Places the item half the player's height below the player's position, at the
                     // feet.
-                    col.Position = new Vector2(player.Position.X, player.Position.Y + player.getHeight() / 2);
+                    collectable.Position = new Vector2(player.Position.X, player.Position.Y + player.getHeight() / 2);
                     // Consolidates the bag after removing the item.
                     player.Bag.BagState.consolidate();
                     success = true;
