@@ -64,16 +64,16 @@ namespace CloverLibrary.ActionHandlers
                     // Items appear at the player's X and 82 units below the player's Y.
                     item.Position = new Vector2( player.Position.X, player.Position.Y + 82 );
 
-                    BouncedOff newBalanceController = new BouncedOff();
+                    BouncedOff bounce = new BouncedOff();
                     if ( flipFlop )
                     {
-                        newBalanceController.Velocity = -( player.Velocity * speedFactor );
+                        bounce.Velocity = -( player.Velocity * speedFactor );
                     }
                     else
                     {
-                        newBalanceController.Velocity = (player.Velocity * speedFactor);
+                        bounce.Velocity = (player.Velocity * speedFactor);
                     }
-                    item.Behaviour = newBalanceController;
+                    item.Behaviour = bounce;
 
                     // Alternates direction per dropped item, so items fly with and against the
                     // player's motion in turn.
