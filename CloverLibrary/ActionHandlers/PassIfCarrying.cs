@@ -51,10 +51,10 @@ namespace CloverLibrary.ActionHandlers
             if (ObjectIndex.getInstance().containsObject(Identifier))
             {
                 // The indexed object must be a Collectable, or the cast throws.
-                Collectable c = (Collectable)ObjectIndex.getInstance().getObject(Identifier);
+                Collectable item = (Collectable)ObjectIndex.getInstance().getObject(Identifier);
                 // containsItem returns -1 when the item is not found; any other value counts as
                 // carrying.
-                if (player.Bag.containsItem(c) != -1)
+                if (player.Bag.containsItem(item) != -1)
                 {
                     carrying = true;
                 }
