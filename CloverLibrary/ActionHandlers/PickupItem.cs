@@ -40,19 +40,19 @@ namespace CloverLibrary.ActionHandlers
         public override void handleEvent( Object instigator, Object actedUpon )
         {
             bool success = false;
-            CloverPlayer p = ( CloverPlayer ) MapManager.getInstance().ActiveMap.Player;
+            CloverPlayer player = ( CloverPlayer ) MapManager.getInstance().ActiveMap.Player;
             if( ObjectIndex.getInstance().containsObject( Identifier ) )
             {
                 Collectable collectable = ( Collectable ) ObjectIndex.getInstance().getObject( Identifier );
                 // Fails if the item is already in the bag or not on the active map, so the same
                 // item cannot be picked up twice.
-                if( p.Bag.containsItem( collectable ) == -1
+                if( player.Bag.containsItem( collectable ) == -1
                     && MapManager.getInstance().ActiveMap.containsActor( collectable ) )
                 {
-                    p.Bag.pickUp( p.BagState.getFirstEmptySlot(), collectable );
+                    player.Bag.pickUp( player.BagState.getFirstEmptySlot(), collectable );
                     // consolidate is called after the pickup so the bag's slots are tidied once
                     // the new item is in.
-                    p.Bag.BagState.consolidate();
+                    player.Bag.BagState.consolidate();
                     success = true;
                 }
             }
