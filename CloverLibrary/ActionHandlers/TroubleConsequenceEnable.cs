@@ -33,8 +33,8 @@ namespace CloverLibrary.ActionHandlers {
 		public override void handleEvent(object instigator, object actedUpon) {
 
 			// The player is taken from the active map, not from ObjectIndex.
-			CloverPlayer cp = MapManager.getInstance().ActiveMap.Player as CloverPlayer;
-			cp.enableTroubleConsequence();
+			CloverPlayer player = MapManager.getInstance().ActiveMap.Player as CloverPlayer;
+			player.enableTroubleConsequence();
 
 			state = HandlerState.FINISHED_ALIVE;
 		}
