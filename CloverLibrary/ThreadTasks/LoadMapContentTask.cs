@@ -37,18 +37,18 @@ namespace CloverLibrary.ThreadTasks
 			{
 				System.Diagnostics.Stopwatch watch = new System.Diagnostics.Stopwatch();
 				watch.Start();
-				Map mapToLoad = MapManager.getInstance().getMap(this.mapToLoad);
+				Map map = MapManager.getInstance().getMap(this.mapToLoad);
 
 				// Each part is loaded only if not already loaded, so running the task twice does
 				// not reload content.
-				if (!mapToLoad.isStaticContentLoaded())
+				if (!map.isStaticContentLoaded())
 				{
-					mapToLoad.loadStaticContent();
+					map.loadStaticContent();
 				}
 
-				if (!mapToLoad.isDynamicContentLoaded())
+				if (!map.isDynamicContentLoaded())
 				{
-					mapToLoad.loadDynamicContent();
+					map.loadDynamicContent();
 				}
 				watch.Stop();
 			}
