@@ -30,13 +30,13 @@ namespace CloverLibrary.ThreadTasks
 
             if( !MapManager.getInstance().getMaps().ContainsKey( mapToLoad ) )
             {
-                Stopwatch s = new Stopwatch();
-                s.Start();
+                Stopwatch stopwatch = new Stopwatch();
+                stopwatch.Start();
                 Map theNextMap = new Map( game, mapToLoad );
                 MapManager.getInstance().addMap( theNextMap );
-                s.Stop();
+                stopwatch.Stop();
                 // Load time is appended to the movement scene's error message text.
-                MovementScene.errmsg += "\n\nLoadTask loaded [" + mapToLoad + "] in [" + s.ElapsedMilliseconds + "]ms";
+                MovementScene.errmsg += "\n\nLoadTask loaded [" + mapToLoad + "] in [" + stopwatch.ElapsedMilliseconds + "]ms";
             }
 
             // finished is set even when nothing was loaded, so observers always see completion.
