@@ -66,8 +66,7 @@ namespace CloverLibrary.ActionHandlers
             // Stays null if no map holds the actor; when several do, the last one iterated wins.
             string mapName = null;
 
-            Dictionary<string, Map>.ValueCollection maps = MapManager.getInstance().getMaps().Values;
-            foreach ( Map map in maps )
+            foreach ( Map map in MapManager.getInstance().getMaps().Values )
             {
                 if ( map.containsActor( going ) )
                 {
