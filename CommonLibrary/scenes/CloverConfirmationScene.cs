@@ -93,7 +93,7 @@ namespace CommonLibrary.scenes
         protected Vector2 drawText( string text, Vector2 position )
         {
             // Drawn with a 1.5 degree tilt to match the buttons.
-            getSpriteBatch().DrawString( TranslationManager.CurrentTranslation().Font, text, new Vector2( position.X, position.Y ), Color.White, MathHelper.ToRadians( 1.5f ), Vector2.Zero, 1.0f, SpriteEffects.None, 1.0f );
+            getSpriteBatch().DrawString( TranslationManager.CurrentTranslation().Font, text, position, Color.White, MathHelper.ToRadians( 1.5f ), Vector2.Zero, 1.0f, SpriteEffects.None, 1.0f );
             return new Vector2( position.X, position.Y + TranslationManager.CurrentTranslation().Font.LineSpacing );
         }
 

@@ -113,8 +113,7 @@ namespace CommonLibrary.scenes
 		protected Vector2 drawText(string text, Vector2 position)
 		{
 			getSpriteBatch().DrawString(TranslationManager.CurrentTranslation().Font,
-				text, new Vector2(position.X,
-					position.Y), Color.White, MathHelper.ToRadians(1.5f), Vector2.Zero, 1, SpriteEffects.None, 1);
+				text, position, Color.White, MathHelper.ToRadians(1.5f), Vector2.Zero, 1, SpriteEffects.None, 1);
 			
 			
 			return new Vector2(position.X, position.Y+TranslationManager.CurrentTranslation().Font.LineSpacing);
