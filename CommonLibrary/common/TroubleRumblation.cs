@@ -24,9 +24,9 @@ namespace CommonLibrary.common
 				// The left motor is capped at 0.2. The right motor follows trouble ÷ 100, so
 				// trouble 50 gives 0.5 on the right and 0.2 on the left.
 				this.Left = MathHelper.Clamp(
-					((CloverPlayer)MapManager.getInstance().ActiveMap.Player).TroubleLevel / 100f,
+					((CloverPlayer)MapManager.getInstance().ActiveMap.Player).TroubleLevel / CloverPlayer.MAX_TROUBLE_LEVEL,
 					0, 0.2f);
-				this.Right = ((CloverPlayer)MapManager.getInstance().ActiveMap.Player).TroubleLevel / 100f;
+				this.Right = ((CloverPlayer)MapManager.getInstance().ActiveMap.Player).TroubleLevel / CloverPlayer.MAX_TROUBLE_LEVEL;
 			}
 			else
 			{
