@@ -48,7 +48,7 @@ namespace CloverLibrary.SoundEffectStrategies {
             CloverPlayer player = (CloverPlayer) Actor;
             // Trouble 50 gives 0.5 times the effects volume, assuming TroubleLevel is a
             // floating-point value; integer division would give 0 for every level below 100.
-            float percent = player.TroubleLevel / 100;
+            float percent = player.TroubleLevel / CloverPlayer.MAX_TROUBLE_LEVEL;
             instance.SetVariable("Volume", percent * Settings.getInstance().State.EffectsVolume);
         }
     }
