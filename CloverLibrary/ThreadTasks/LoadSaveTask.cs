@@ -43,7 +43,7 @@ namespace CloverLibrary.ThreadTasks
                         MapManager.getInstance().addMap(new Map(SceneManager.getInstance().Game, activeMap));
                     }
                 }
-                catch (ExistingSaveB0rkedException e)
+                catch (ExistingSaveB0rkedException)
                 {
                     // A broken save marks the task failed, but it still falls through to set
                     // finished.
