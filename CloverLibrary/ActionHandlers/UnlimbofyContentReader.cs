@@ -81,7 +81,7 @@ namespace CloverLibrary.ActionHandlers
 		{
 			// Both a non-empty map name and a non-zero position are needed to place the entity;
 			// anything else calls the one-argument overload.
-			if (this.MapName != null && this.Position != null && this.MapName != "" && this.Position != Vector2.Zero)
+			if (this.MapName != null && this.MapName != "" && this.Position != Vector2.Zero)
 			{
 				MapManager.getInstance().unlimbofy(this.Identifier, this.MapName, this.Position);
 			}
