@@ -464,19 +464,16 @@ namespace CloverLibrary.Actors {
 
 			//Sets the area which, when the player is above it, and the player is jumping, the camera will move up to focus on the player
 			{
-				Microsoft.Xna.Framework.Rectangle local = camera.getViewableArea();
 				// Band edges: vertical at 50% and 75% of the view height, horizontal at 40% and
 				// 60% of the view width. On an 800-wide view the player stays between x 320 and
 				// 480 from the left edge.
-				viewableAreaToleranceTop = local.Top + (camera.getViewableArea().Height * 0.5f);
+				viewableAreaToleranceTop = camera.getViewableArea().Top + (camera.getViewableArea().Height * 0.5f);
 
-				local = camera.getViewableArea();
-				viewableAreaToleranceBottom = local.Top +
+				viewableAreaToleranceBottom = camera.getViewableArea().Top +
 					(camera.getViewableArea().Height * 0.75f);
 
 
-				local = camera.getViewableArea();
-				viewableAreaToleranceLeft = local.Left +
+				viewableAreaToleranceLeft = camera.getViewableArea().Left +
 					(camera.getViewableArea().Width * 0.4f);
 
 				viewableAreaToleranceRight = camera.getViewableArea().Left +
