@@ -155,8 +155,8 @@ namespace CloverLibrary.Actors {
 						// Centres the prompt horizontally over the player and places its bottom
 						// edge on the player's top edge.
 						Vector2 promptPosition = new Vector2(
-							(float)(Position.X + (getWidth() / 2 - (useImage.Width * scale) / 2))
-							, (float)(Position.Y - (useImage.Height * scale)));
+							Position.X + (getWidth() / 2 - (useImage.Width * scale) / 2)
+							, Position.Y - (useImage.Height * scale));
 
 						spriteBatch.Draw(useImage, promptPosition, null, promptColour, 0, Vector2.Zero
 							, scale, SpriteEffects.None, 0);

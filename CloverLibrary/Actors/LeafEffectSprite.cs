@@ -26,9 +26,9 @@ namespace CloverLibrary.Actors
 			// Horizontal drift is value × 200 − 50 and the fall speed is a constant 75. For
 			// example, a value of 0.5 gives 50 sideways.
 			this.Velocity = new Vector2(
-				(float)((this.pulser.getValue() * 200) -50), 75);
+				(this.pulser.getValue() * 200) -50, 75);
 			// Tilt is value × 60 − 30; a value of 0.5 gives 0, and values from 0 to 1 cover ±30.
-			this.Rotation = (float)((this.pulser.getValue()) * 60) - ROTATION_MAX;
+			this.Rotation = this.pulser.getValue() * 60 - ROTATION_MAX;
 			
 			base.Update(gameTime);
 		}

@@ -100,7 +100,7 @@ namespace CloverLibrary.Actors
                 // Draw X is moved by ParallaxDepth times the sprite's distance from the camera
                 // focus. With depth 0.5 and a sprite 40 to the right of focus, it is drawn 20
                 // further right.
-                sprite.DrawPosition = new Vector2( sprite.Position.X + ( ( float ) ParallaxDepth * ( sprite.Position.X - camera.getFocusPoint().X ) ), sprite.Position.Y );
+                sprite.DrawPosition = new Vector2( sprite.Position.X + ( ParallaxDepth * ( sprite.Position.X - camera.getFocusPoint().X ) ), sprite.Position.Y );
             }
 
             base.Update( gameTime );

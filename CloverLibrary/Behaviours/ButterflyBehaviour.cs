@@ -25,7 +25,7 @@ namespace CloverLibrary.Behaviours
         public ButterflyBehaviour()
         {
             randomiser = new Random();
-            timer = new Timer(300, (EventHandler)null, doAfterTimer, SceneManager.getInstance().Game);
+            timer = new Timer(300, null, doAfterTimer, SceneManager.getInstance().Game);
         }
 
         //Methods.

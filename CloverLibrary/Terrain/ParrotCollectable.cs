@@ -128,7 +128,7 @@ namespace CloverLibrary.Terrain
             // The single speech line is shared with the script and the text handling, so changing
             // its LineID later is what switches the shown text.
             this.line = new SilentNPCSpeechLine(this.CurrentCueName);
-            this.lines = new List<SpeechLine>() { (SpeechLine)this.line };
+            this.lines = new List<SpeechLine>() { this.line };
             // The script is never played; it only holds the one line so the parrot's actor name
             // and identifier can be attached to it on drop.
             this.script = new Script() { Lines = this.lines };
