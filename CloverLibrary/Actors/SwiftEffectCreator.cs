@@ -28,7 +28,7 @@ namespace CloverLibrary.Actors
     /// </summary>
     public class SwiftEffectCreator: SpotEffectCreator
     {
-        public const int LEAVES_MAX = 1;
+        public const int BIRDS_MAX = 1;
         public const int WAIT_MIN = 15000;
         public const int WAIT_MAX = 30000;
 
@@ -37,19 +37,19 @@ namespace CloverLibrary.Actors
         /// </summary>
         private int currentWait;
         private Random randomiser;
-        private double timeSinceLastLeaf;
+        private double timeSinceLastBird;
 
         public SwiftEffectCreator() : base()
         {
             randomiser = new Random();
-            timeSinceLastLeaf = 0;
+            timeSinceLastBird = 0;
             currentWait = getWaitTime();
         }
 
         public override void Update( GameTime gameTime )
         {
             // The time is added before base.Update, which checks shouldAddSprite.
-            timeSinceLastLeaf += gameTime.ElapsedGameTime.TotalMilliseconds;
+            timeSinceLastBird += gameTime.ElapsedGameTime.TotalMilliseconds;
             base.Update( gameTime );
         }
 
@@ -85,15 +85,15 @@ namespace CloverLibrary.Actors
 
         protected override bool shouldAddSprite()
         {
-            // LEAVES_MAX of 1 means a new bird waits until the current one has gone.
-            return this.timeSinceLastLeaf > currentWait && this.activeSprites.Count < LEAVES_MAX;
+            // BIRDS_MAX of 1 means a new bird waits until the current one has gone.
+            return this.timeSinceLastBird > currentWait && this.activeSprites.Count < BIRDS_MAX;
         }
 
         protected override void doAfterAddSprite()
         {
             // The wait is subtracted rather than zeroed so any extra time carries over to the next
             // interval.
-            this.timeSinceLastLeaf -= currentWait;
+            this.timeSinceLastBird -= currentWait;
             this.currentWait = getWaitTime();
         }
 
