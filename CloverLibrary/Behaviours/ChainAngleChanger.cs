@@ -42,7 +42,7 @@ namespace CloverLibrary.Behaviours
                 MultipartAnimation baseAnimation
                     = (MultipartAnimation)Actor.Animations["Default"];
 
-                int drawbridgeSize = Actor.getWidth();
+                int chainLength = Actor.getWidth();
                 // The chain attaches 300 in from the drawbridge's right edge and 30 down, before
                 // rotation.
                 Vector2 unrotatedAttach = new Vector2( drawbridgeBuilding.getWidth() - 300, 30 );
@@ -61,9 +61,9 @@ namespace CloverLibrary.Behaviours
                 float horizontalLength = actualLocation.Length();
                 // Surplus chain length beyond the gap; the offset shifts the chain back along its
                 // direction by that amount so its end stays at the wall.
-                float rim = drawbridgeSize - horizontalLength;
+                float surplusLength = chainLength - horizontalLength;
                 // A zero-length vector here would give a NaN offset.
-                Vector2 offset = -Vector2.Normalize( actualLocation ) * rim;
+                Vector2 offset = -Vector2.Normalize( actualLocation ) * surplusLength;
                 baseAnimation.PartAnimations["body"].Offsets[0] = offset;
             }
         }
